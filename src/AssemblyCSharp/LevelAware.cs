@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// Base for components that react when a level begins.
+	/// </summary>
+	public abstract class LevelAware : MonoBehaviour {
+		public abstract void OnLevelStart();
+	}
+}

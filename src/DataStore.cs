@@ -1,0 +1,66 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public class DataStore : IDataStore
+{
+    public DataStore()
+    {
+
+    }
+
+
+    public List<PlayerData> GetPlayerOptions()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void ForceWrite() {
+        // PlayerPrefs.Save flushes pending writes to disk right away instead of waiting for the
+        // normal save.
+        PlayerPrefs.Save();
+    }
+
+    public void SetPlayerOption<T>(string option, T value)
+    {
+        // Only int, string and float values are stored; any other type is silently dropped.
+        if (value.GetType() == typeof(int))
+        {
+            PlayerPrefs.SetInt(option, (int)(object)value);
+        }
+        else if (value.GetType() == typeof(string))
+        {
+            PlayerPrefs.SetString(option, (string)(object)value);
+        }
+        else if (value.GetType() == typeof(float))
+        {
+            PlayerPrefs.SetFloat(option, (float)(object)value);
+        }
+        // if PlayerPrefs isn't your cup of tea, or you're simply short on PlayerPrefs you can use an alternate method here
+    }
+
+
+    /// <summary>
+    /// The second argument supplies both the type and the default; a key that is missing returns
+    /// PlayerPrefs' own default (0 or an empty string), not this value.
+    /// </summary>
+    public T GetPlayerOption<T>(string option, T type)
+    {
+        // Calling GetType on a null string default throws.
+        if (type.GetType() == typeof(int))
+        {
+            type = (T)(object)PlayerPrefs.GetInt(option);
+        }
+        else if (type.GetType() == typeof(string))
+        {
+            type = (T)(object)PlayerPrefs.GetString(option);
+        }
+        else if (type.GetType() == typeof(float))
+        {
+            type = (T)(object)PlayerPrefs.GetFloat(option);
+        }
+        // if PlayerPrefs isn't your cup of tea, or you're simply short on PlayerPrefs you can use an alternate method here
+
+        return type;
+    }
+}

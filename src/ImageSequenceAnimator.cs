@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[RequireComponent(typeof(SpriteRenderer))]
+public class ImageSequenceAnimator : MonoBehaviour {
+
+	public List<Sprite> imageSequence;
+
+	public float currentIndex = 0;
+
+	public bool autoCyclicAnimation = true;
+
+	private SpriteRenderer sp = null;
+
+	// Use this for initialization
+	void Start () {
+		sp = GetComponent<SpriteRenderer>();
+	}
+	
+	// Advances the frame once per fixed time step
+	void FixedUpdate () {
+		if (autoCyclicAnimation) {
+			// Reaches Count for one step before wrapping to 0, so the last frame stays shown two
+			// steps.
+			currentIndex = currentIndex < imageSequence.Count ? currentIndex + 1: 0;
+		}
+	}
+
+	void Update () {
+		var index = (int)currentIndex;
+		// Out-of-range indices leave the current sprite unchanged.
+		if (index >= 0 && index < imageSequence.Count) {
+			sp.sprite = imageSequence [index];
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+#if (UNITY_ANDROID)
+#endif
+
+public class MATScript : MonoBehaviour
+{
+	void Awake()
+	{
+		MATSDK.MATBinding.Init("<your-advertiser-id>", "<your-api-key>");
+		MATSDK.MATBinding.MeasureSession();
+	}
+	
+	void OnApplicationPause(bool pauseStatus) {
+		if (!pauseStatus) {
+			MATSDK.MATBinding.MeasureSession();
+		}
+	}
+}

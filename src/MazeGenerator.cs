@@ -1,0 +1,207 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Random = UnityEngine.Random;
+
+
+/// <summary>
+/// Builds a 10 by 10 grid of nodes joined to their neighbours, with one hedge piece per node and
+/// one between neighbours in a row.
+/// </summary>
+public class MazeGenerator : MonoBehaviour {
+	public Transform mazeLeftCornerTransform;
+	private Vector3 mazeLeftCorner;
+	public GameObject hedgePiece;
+	public float nodeDistance = 5f;
+
+	// Use this for initialization
+	void Start () {
+		mazeLeftCorner = mazeLeftCornerTransform.position;
+		// The dictionary key is the row, from 0 to 9. Each list is indexed by column.
+		Dictionary<int, List<MazeNode>> nodesDict = GenerateGrid(10, 10);
+
+		MazeNode startingNode = nodesDict[0][0];
+		List<MazeNode> lastNodes = nodesDict[nodesDict.Count - 1];
+
+		List<MazeNode> visitedNodes = new List<MazeNode>();
+		visitedNodes.Add(startingNode);
+		MazeNode prevNode = startingNode;
+	}
+
+	/// <summary>
+	/// Loops until it draws a non-null neighbour that is not yet visited. The caller must make sure
+	/// one exists, or this never returns.
+	/// </summary>
+	private MazeNode TryGetRandomNode(List<MazeNode> visitedNodes, MazeNode currentNode){
+		MazeNode retVal = null;
+		int dirIndex = 0;
+		do{
+			dirIndex = Random.Range(0, 4);
+			retVal = GetNodeByNumber(dirIndex, currentNode);
+		} while(visitedNodes.Contains(retVal) || retVal == null);
+
+		visitedNodes.Add(retVal);
+
+		// Direction numbers match GetNodeByNumber: 0 is north, 1 east, 2 south, 3 west.
+		switch(dirIndex){
+		case 0:
+			Destroy(retVal.topHedge);
+			break;
+		case 1:
+		if(retVal.EastNode != null){
+				Destroy (retVal.EastNode.leftHedge);
+			}
+			break;
+		case 2:
+			if(retVal.SouthNode != null){
+				Destroy (retVal.SouthNode.topHedge);
+			}
+			break;
+		case 3:
+			Destroy(retVal.leftHedge);
+			break;
+		}
+		return retVal;
+	}
+
+	/// <summary>
+	/// Any direction outside 0 to 3 returns null.
+	/// </summary>
+	private MazeNode GetNodeByNumber(int dirIndex, MazeNode node){
+		MazeNode retVal = null;
+		switch(dirIndex){
+		case 0:
+			retVal = node.NorthNode;
+			break;
+		case 1:
+			retVal = node.EastNode;
+			break;
+		case 2:
+			retVal = node.SouthNode;
+			break;
+		case 3:
+			retVal = node.WestNode;
+			break;
+
+		}
+		return retVal;
+
+	}
+
+	// Update is called once per frame
+	void Update () {
+	}
+
+	/// <summary>
+	/// Columns run toward +x and rows toward -z, nodeDistance apart. y is always 0, whatever the
+	/// corner's height. With nodeDistance 5, row 2 col 3 sits at corner.x + 15 and corner.z - 10.
+	/// </summary>
+	private Dictionary<int, List<MazeNode>> GenerateGrid(int numberOfRows, int numberOfCols){
+		Dictionary<int, List<MazeNode>> nodesDict = new Dictionary<int, List<MazeNode>>();
+		Vector3 rootNodePos = mazeLeftCorner;
+
+		for(int row = 0; row < numberOfRows; row++){
+			List<MazeNode> currentRow = new List<MazeNode>();
+			MazeNode prevNode = null;
+			for(int col = 0; col < numberOfCols; col++){
+				MazeNode northNode = null;
+				if(row > 0){
+					// Rows are built in order, so the row above already exists. The link is set
+					// both ways below.
+					List<MazeNode> northNodeList = nodesDict[row - 1];
+					northNode = northNodeList[col];
+				}
+				MazeNode currentNode = new MazeNode();
+				Vector3 nodeCenter = new Vector3(mazeLeftCorner.x + col * nodeDistance, 0, mazeLeftCorner.z - (row * nodeDistance));
+				currentNode.NodeCenter = nodeCenter;
+
+				currentNode.NorthNode = northNode;
+				if(northNode != null){
+					northNode.SouthNode = currentNode;
+				}
+
+				currentNode.WestNode = prevNode;
+				if(prevNode != null){
+					prevNode.EastNode = currentNode;
+				} 
+				prevNode = currentNode;
+
+				// Placed half a nodeDistance toward -z from the centre, which is 2.5 units by
+				// default.
+				GameObject hedge = (GameObject)Instantiate(hedgePiece, new Vector3(currentNode.NodeCenter.x, currentNode.NodeCenter.y,currentNode.NodeCenter.z - nodeDistance / 2f), hedgePiece.transform.rotation);
+
+				MazeNode westNode = currentNode.WestNode;
+				if(westNode != null){
+					// Column 0 has no west node, so its leftHedge stays null. With nodeDistance 5
+					// this piece sits 2.5 units left of the west node and 5 units toward -z.
+					GameObject hedge2 = (GameObject)Instantiate(hedgePiece, new Vector3(westNode.NodeCenter.x - nodeDistance / 2f, westNode.NodeCenter.y,westNode.NodeCenter.z - nodeDistance), Quaternion.AngleAxis(0, Vector3.up));
+					currentNode.leftHedge = hedge2;
+				}
+
+
+				currentNode.topHedge = hedge;
+
+
+				currentRow.Add(currentNode);
+			}
+			nodesDict.Add(row, currentRow);
+
+		}
+		return nodesDict;
+	}
+
+}
+
+class MazeNode {
+	private Vector3 nodeCenter;
+	private MazeNode northNode;
+	private MazeNode southNode;
+	private MazeNode eastNode;
+	private MazeNode westNode;
+	public GameObject topHedge;
+	public GameObject leftHedge;
+
+	public Vector3 NodeCenter {
+		get {
+			return this.nodeCenter;
+		}
+		set {
+			nodeCenter = value;
+		}
+	}
+
+	public MazeNode NorthNode {
+		get {
+			return this.northNode;
+		}
+		set {
+			northNode = value;
+		}
+	}
+
+	public MazeNode SouthNode {
+		get {
+			return this.southNode;
+		}
+		set {
+			southNode = value;
+		}
+	}
+
+	public MazeNode EastNode {
+		get {
+			return this.eastNode;
+		}
+		set {
+			eastNode = value;
+		}
+	}
+
+	public MazeNode WestNode {
+		get {
+			return this.westNode;
+		}
+		set {
+			westNode = value;
+		}
+	}
+}
