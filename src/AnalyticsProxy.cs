@@ -2,6 +2,10 @@ using UnityEngine;
 
 public class AnalyticsProxy : MonoBehaviour {
 
+	public enum AnalyticsEvent {
+		ThousandSlapFinalAttackUsed
+	}
+
 	// Use this for initialization
 	void Start () {
 

@@ -10,9 +10,20 @@ public class DataStore : IDataStore
     }
 
 
+    /// <summary>
+    /// The PlayerData options that hold a stored value.
+    /// </summary>
     public List<PlayerData> GetPlayerOptions()
     {
-        throw new NotImplementedException();
+        List<PlayerData> options = new List<PlayerData>();
+        foreach (PlayerData option in Enum.GetValues(typeof(PlayerData)))
+        {
+            if (PlayerPrefs.HasKey(option.ToString()))
+            {
+                options.Add(option);
+            }
+        }
+        return options;
     }
 
     public void ForceWrite() {

@@ -21,4 +21,12 @@ class FbPostPurchaseRequirement : ChainedPurchaseRequirement
 	{
         facebookConnector.ShareOnFacebook(genericFbAcquirableAsset.actionCallback);
 	}
+
+	public override void OnComplete(bool completedSuccessfully)
+	{
+		if (!completedSuccessfully) {
+			statusCode = TransactionManager.STATUS_FB_POST_CANCELLED;
+		}
+		base.OnComplete(completedSuccessfully);
+	}
 }

@@ -59,6 +59,10 @@ public class GameEventListener : MonoBehaviour {
 
 
 		levelManager.OnCaught();
+
+		foreach (AwardablePowerUpBehaviour awardablePowerUp in awardablePowerUps) {
+			awardablePowerUp.OnCaught();
+		}
 		
 		var equippables = FindObjectsOfType(typeof(EquippablePowerUpBehaviour));
 		

@@ -81,7 +81,7 @@ public class InstantDeathPowerUpAnimator : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (currentCharacter > 0) {
+		if (currentCharacter >= 0) {
 			
 			flashingTextMesh.gameObject.SetActive(true);
 			// Appending string.Empty turns the single char into a one-character string.

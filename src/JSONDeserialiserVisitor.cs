@@ -2,7 +2,14 @@ using System.Collections;
 
 public class JSONDeserialiserVisitor {
 
+	/// <summary>
+	/// Only a JSON object fills the Slide; any other JSON leaves it unchanged.
+	/// </summary>
 	public void Deserialise(string json, Slide slide) {
+		Hashtable jsonHashtable = GA_MiniJSON.JsonDecode(json) as Hashtable;
+		if (jsonHashtable != null) {
+			Deserialise(jsonHashtable, slide);
+		}
 	}
 
 	/// <summary>

@@ -18,8 +18,7 @@ public class LanguageProvider : ILanguageProvider
 
 	public SystemLanguage GetLanguage()
 	{
-		// Always Japanese; the device language setting is ignored.
-		return SystemLanguage.Japanese;
+		return Application.systemLanguage;
 	}
 
 	void Start()

@@ -25,6 +25,21 @@ public class MazeGenerator : MonoBehaviour {
 		List<MazeNode> visitedNodes = new List<MazeNode>();
 		visitedNodes.Add(startingNode);
 		MazeNode prevNode = startingNode;
+
+		// Walks until it reaches the last row, or stops early in a dead end.
+		while (!lastNodes.Contains(prevNode) && HasUnvisitedNeighbour(visitedNodes, prevNode)) {
+			prevNode = TryGetRandomNode(visitedNodes, prevNode);
+		}
+	}
+
+	private bool HasUnvisitedNeighbour(List<MazeNode> visitedNodes, MazeNode node) {
+		for (int dirIndex = 0; dirIndex < 4; dirIndex++) {
+			MazeNode neighbour = GetNodeByNumber(dirIndex, node);
+			if (neighbour != null && !visitedNodes.Contains(neighbour)) {
+				return true;
+			}
+		}
+		return false;
 	}
 
 	/// <summary>

@@ -10,137 +10,8 @@ public interface IPurchaseRequirement {
 	void ProcessPurchaseComponent();
 	void RollBack();
 	List<string> GetStatusCodes();
-}
-
-/// <summary>
-/// Singly linked chain: each step starts the next on success, the last step commits, and a failure
-/// rolls back. isComplete makes a repeated report from the same run do nothing.
-/// </summary>
-abstract class ChainedPurchaseRequirement : IPurchaseRequirement {
-	private bool isComplete;
-	protected string statusCode = "";
-	IPurchaseRequirement next;
-	protected TransactionManager txM;
-
-	// Starts off a chain of events.
-	public void ProcessPurchaseComponent() {
-		// Reset on every run so a rerun step can report again.
-		isComplete = false;
-		ExecutePurchaseComponent();
-	}
-
-	public ChainedPurchaseRequirement(IPurchaseRequirement next, TransactionManager txM) {
-		this.next = next;
-		this.txM = txM;
-	}
-
-	/// <summary>
-	/// Steps that passed or never ran contribute an empty string.
-	/// </summary>
-	public List<string> GetStatusCodes() {
-		List<string> statuses = new List<string>();
-		statuses.Add(statusCode);
-		if(next != null)
-			statuses.AddRange(next.GetStatusCodes());
-		return statuses;
-	}
-
-	public abstract void ExecutePurchaseComponent();
-
-
-	public virtual void OnComplete(bool completedSuccessfully) {
-		if(isComplete)
-			return;
-		isComplete = true;
-		
-		if(!completedSuccessfully) {
-			// Virtual, so this undoes this step and then the steps after it, not the ones before.
-			RollBack();
-		} else {
-			//Execute next
-			if(next != null) {
-				next.ProcessPurchaseComponent();
-			} else {
-				// Only the last step in the chain commits the transaction.
-				txM.Commit();
-			}
-		}
-	}
-
-	/// Called to initiate rollback operation.
-	public virtual void RollBack() {
-		// Subclasses undo their own part and then call this to pass the rollback down the chain.
-		if(next != null)
-			next.RollBack();
-	}
-
-}
-
-internal class CoinPurchaseRequirement : ChainedPurchaseRequirement {
-	public static readonly string NAME = "COIN_REQUIREMENT";
-	int coinCost;
-	CoinManager coinManager;
-
-	public CoinPurchaseRequirement(TransactionManager txM, int coinCost, CoinManager coinManager, IPurchaseRequirement next) : base(next,txM) {
-		this.coinCost = coinCost;
-		this.coinManager = coinManager;
-	}
-
-	public override void ExecutePurchaseComponent () {
-		if(coinManager.SpendCoin(coinCost))  {
-			OnComplete(true);
-		} else {
-			// Status is set before OnComplete so the rollback message can read it.
-			statusCode = TransactionManager.STATUS_INSUFFICIENT_COINS;
-			OnComplete(false);
-		}
-	}
-
-	public override void RollBack () {
-		coinManager.RollBackCoins();
-		base.RollBack();
-	}
-}
-
-internal class HighScorePurchaseRequirement : ChainedPurchaseRequirement {
-	public static readonly string NAME = "HIGHSCORE_REQUIREMENT";
-	int minScore;
-	GUIManager guiManager;
-	
-	public HighScorePurchaseRequirement(TransactionManager txM, int minScore, GUIManager guiManager, IPurchaseRequirement next) : base(next, txM) {
-		this.minScore = minScore;
-		this.guiManager = guiManager;
-	}
-	
-	public override void ExecutePurchaseComponent () {
-		// A high score equal to minScore passes, e.g. 10 against 10.
-		if(guiManager.HighScore >= minScore) {
-			OnComplete(true);
-		} else {
-			statusCode = TransactionManager.STATUS_INSUFFICIENT_HIGHSCORE;
-			OnComplete(false);
-		}
-	}
-	
-	public override void RollBack () {
-		// Do nothing
-		base.RollBack();
-	}
-}
-
-
-/// <summary>
-/// Holds the Functor given to AdManager; calling it reruns the wrapped requirement's
-/// ProcessPurchaseComponent, whatever bool it receives.
-/// </summary>
-internal class GenericAdAcquirableAsset {
-	public Functor actionCallback;
-	
-	public GenericAdAcquirableAsset(IPurchaseRequirement requirement) {
-		actionCallback = delegate(bool b) {
-			requirement.ProcessPurchaseComponent();
-		};
-	}
+	void OnComplete(bool completedSuccessfully);
+	void SignalComplete(bool success);
 }
 
 internal class WatchAdPurchaseRequirement : ChainedPurchaseRequirement {
@@ -158,36 +29,14 @@ internal class WatchAdPurchaseRequirement : ChainedPurchaseRequirement {
 			adManager.DisplayVideoAd(genericAdAcquirableAsset.actionCallback);
 		} else {
 			statusCode = TransactionManager.STATUS_NO_INTERNET_CONNECTION;
-			OnComplete(false);
+			// The base call keeps the offline code from being replaced by STATUS_AD_CANCELLED.
+			base.OnComplete(false);
 		}
 	}
 	
 	public override void OnComplete(bool completedSuccessfully) {
 		if(!completedSuccessfully) {
 			statusCode = TransactionManager.STATUS_AD_CANCELLED;
-		}
-		base.OnComplete(completedSuccessfully);
-	}
-}
-
-internal class FbPostPurchaseRequirement : ChainedPurchaseRequirement {
-	FacebookConnector facebookConnector;
-	
-	public FbPostPurchaseRequirement(TransactionManager txM, FacebookConnector fbConnector, IPurchaseRequirement next) : base(next, txM) {
-		this.facebookConnector = fbConnector;
-	}
-
-	public override void ExecutePurchaseComponent() {
-		// The popup's result decides whether the chain continues or rolls back.
-		Functor onPostSuccess = delegate(bool success) {
-			OnComplete(success);
-		};
-		facebookConnector.PostFromPopup(txM.storeItemListing.itemDescription + ". Buy it now!", "Sunset Overdrive", txM.storeItemListing.itemDescription, "http://link.example/buy", "", onPostSuccess);
-	}
-
-	public override void OnComplete(bool completedSuccessfully) {
-		if(!completedSuccessfully) {
-			statusCode =  TransactionManager.STATUS_FB_POST_CANCELLED;
 		}
 		base.OnComplete(completedSuccessfully);
 	}

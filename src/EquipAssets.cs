@@ -1,0 +1,5 @@
+public enum EquipAssets {
+	RadarAsset,
+	DoubleShotAsset,
+	SlowClockAsset
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface ILanguageProvider {
+	SystemLanguage GetLanguage();
+}

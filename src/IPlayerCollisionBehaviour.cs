@@ -1,0 +1,4 @@
+public interface IPlayerCollisionBehaviour {
+	void OnUpdate();
+	void OnCollision();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public interface IPlottable {
+	void Clear();
+	void Update(List<GameObject> radarItems);
+}

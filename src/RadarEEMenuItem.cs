@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The Executive Edition's radar entry.
+/// </summary>
+public class RadarEEMenuItem : MonoBehaviour {
+}
