@@ -226,6 +226,7 @@ public class Park
 		var selection = template.AddComponent<InventorySelection>();
 		Label("ItemNameText", template.transform);
 		selection.equipText = Label("EquippedText", template.transform, "Equipped");
+		selection.equipText.gameObject.SetActive(false);
 
 		inventory = Add<Inventory>("Inventory", shop);
 		selection.inventory = inventory;

@@ -225,6 +225,7 @@ public class FacebookConnector : MonoBehaviour {
 			tempImage=image;
 			tempMessage=postMessage;
 			FB.Login ("public_profile,user_friends,email,publish_actions", PostImageAfterLogin);
+			return;
 		}
 
 		string urlTag= "?";

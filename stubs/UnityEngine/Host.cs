@@ -13,7 +13,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal class Invocation { public float due; public MonoBehaviour target; public string method; public Action action; }
-		class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object waiting; }
+		class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object waiting; public int frame; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Component> pending = new List<Component>();
@@ -24,6 +24,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string levelToLoad;
 		static bool inStep;
+		static int frame;
 
 		/// <summary>Exceptions thrown by the game's callbacks; Unity logs them and goes on, and so does this.</summary>
 		public static readonly List<Exception> exceptions = new List<Exception>();
@@ -50,6 +51,7 @@ namespace UnityEngine
 		public static void Step(float deltaTime = 1 / 30f)
 		{
 			inStep = true;
+			frame++;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
@@ -71,10 +73,10 @@ namespace UnityEngine
 				invokes.Remove(i);
 				if (i.target is null || i.target) Guard(i.action);
 			}
-			Resume(w => w == null || w is WWW www && www.isDone);
+			Resume(r => r.waiting == null ? r.frame < frame : r.waiting is WWW www && www.isDone);
 			GUI.drawn.Clear();
 			ForEachEnabled("OnGUI");
-			Resume(w => w is WaitForEndOfFrame);
+			Resume(r => r.waiting is WaitForEndOfFrame);
 
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
@@ -180,10 +182,10 @@ namespace UnityEngine
 			return new Coroutine();
 		}
 
-		static void Resume(Func<object, bool> ready)
+		static void Resume(Func<Routine, bool> ready)
 		{
 			foreach (Routine r in routines.ToList())
-				if (routines.Contains(r) && ready(r.waiting)) Advance(r);
+				if (routines.Contains(r) && ready(r)) Advance(r);
 		}
 
 		static void Advance(Routine r)
@@ -196,6 +198,7 @@ namespace UnityEngine
 				if (!more) { r.stack.Pop(); continue; }
 				if (top.Current is IEnumerator nested) { r.stack.Push(nested); continue; }
 				r.waiting = top.Current;
+				r.frame = frame;
 				return;
 			}
 			routines.Remove(r);
