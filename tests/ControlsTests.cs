@@ -15,22 +15,7 @@ public class ControlsFbRadar : FacebookAcquirableRadar
 
 public class ControlsTests : GameTest, IDisposable
 {
-	readonly SystemLanguage language = Application.systemLanguage;
-
-	public ControlsTests() => typeof(Application).GetProperty("isQuitting").SetValue(null, false);
-
-	public void Dispose()
-	{
-		Assert.Empty(Host.exceptions);
-		Moga_Input.axes.Clear();
-		Moga_Input.UpdateEnable = false;
-		Application.systemLanguage = language;
-		Application.isWebPlayer = false;
-		AudioListener.volume = 1;
-		Screen.width = 640;
-		Screen.height = 480;
-		GUI.matrix = Matrix4x4.identity;
-	}
+	public void Dispose() => Assert.Empty(Host.exceptions);
 
 	static GameObject Rig()
 	{

@@ -27,6 +27,13 @@ public abstract class GameTest
 		Advertisement.result = ShowResult.Skipped;
 		Application.openedURLs.Clear();
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Application.isWebPlayer = Application.isQuitting = false;
+		Moga_Input.axes.Clear();
+		Moga_Input.UpdateEnable = false;
+		AudioListener.volume = 1;
+		Screen.width = 640;
+		Screen.height = 480;
+		GUI.matrix = Matrix4x4.identity;
 	}
 
 	/// <summary>Loads the park level and runs its first frame (Awake, OnEnable, Start).</summary>

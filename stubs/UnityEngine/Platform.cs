@@ -108,7 +108,7 @@ namespace UnityEngine
 			Enum.TryParse(CultureInfo.CurrentUICulture.Parent.EnglishName, out SystemLanguage language) ? language : SystemLanguage.Unknown;
 		/// <summary>The URLs the game opened, in order.</summary>
 		public static readonly List<string> openedURLs = new List<string>();
-		public static bool isQuitting { get; private set; }
+		public static bool isQuitting;
 
 		public static void LoadLevel(string name) => Host.LoadLevel(name);
 		public static void LoadLevel(int index) => Host.LoadLevel(Host.LevelName(index));
