@@ -101,7 +101,7 @@ public class MogaControl : MonoBehaviour {
 	
 	
 	private void InitMoga(){
-		if(!mogaStatus){
+		if(!mogaFound){
 			mogaStatus.text = "MngFound";
 			Moga_Input.RegisterMogaController();
 			if(mogaManagerScript != null){

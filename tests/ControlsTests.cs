@@ -113,6 +113,7 @@ public class ControlsTests : GameTest, IDisposable
 		Assert.InRange(player.transform.position.x, 3.3f, 3.7f);
 		Assert.True(player.transform.forward.x > .5f);
 		Assert.True(moga.mogaStatusPanelGameObject.activeSelf && Moga_Input.UpdateEnable && moga.mogaManagerScript.initialised);
+		Assert.Equal("MTrue", moga.mogaStatus.text);
 	}
 
 	[Fact]
