@@ -193,8 +193,6 @@ namespace UnityEngine
 		public void Translate(Vector3 translation) => position += rotation * translation;
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public Transform Find(string childName) => children.FirstOrDefault(c => c.name == childName);
 		public void SetAsFirstSibling()
 		{
