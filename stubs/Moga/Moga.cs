@@ -6,10 +6,9 @@ using UnityEngine;
 public static class Moga_Input
 {
 	public static bool UpdateEnable;
-	public static bool registered;
 	/// <summary>Axis values by name, as a run sets them.</summary>
 	public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-	public static void RegisterMogaController() => registered = true;
+	public static void RegisterMogaController() { }
 	public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
 }
 

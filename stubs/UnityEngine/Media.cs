@@ -159,7 +159,6 @@ namespace UnityEngine
 		[NonSerialized] float playedAt = -1;
 		public bool isPlaying => playedAt >= 0 && (clip == null || Time.time - playedAt < clip.length);
 		public void Play() => playedAt = Time.time;
-		public void Stop() => playedAt = -1;
 	}
 
 	public static class AudioListener

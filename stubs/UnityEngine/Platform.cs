@@ -151,7 +151,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			request = Task.Run(async () =>
 			{
 				HttpResponseMessage response = await client.GetAsync(url);
@@ -160,7 +159,6 @@ namespace UnityEngine
 			});
 		}
 
-		public string url { get; }
 		public bool isDone => request.IsCompleted;
 		public string error => request.IsFaulted ? request.Exception.GetBaseException().Message : null;
 		public byte[] bytes => request.Status == TaskStatus.RanToCompletion ? request.Result : new byte[0];
