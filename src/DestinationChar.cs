@@ -93,11 +93,13 @@ public class DestinationChar : LevelAware {
 
 	// Update is called once per frame
 	void Update () {
-		// Every tenth frame the destination is reset to destinationTransform, which overrides any
-		// checkpoint target set by SetNextDestination.
+		// Every tenth frame the destination is reset to destinationTransform, once the checkpoint
+		// queue is done and its last checkpoint reached.
 		if (counter == 10) {
 			counter = 0;
-			GoToDestination();
+			if (checkPointQueue.Count == 0 && (checkPoints.Length == 0 || navMeshAgent.remainingDistance <= 0.1f)) {
+				GoToDestination();
+			}
 		}
 
 		counter++;

@@ -333,14 +333,19 @@ public class GameplayTests : GameTest
 		c.gameObject.AddComponent<NavMeshAgent>().speed = 3;
 		var anim = c.gameObject.AddComponent<Animator>();
 		c.destinationTransform = Add<Transform>("Post", null, new Vector3(0, 0, 3));
-		c.checkPoints = new[] { Add<Transform>("Bench", null, new Vector3(3, 0, 3)) };
-		c.checkPointWaitTime = new[] { 1f };
-		c.checkPointAnimStateParams = new[] { "Sit" };
+		c.checkPoints = new[] { Add<Transform>("Bench", null, new Vector3(3, 0, 3)), Add<Transform>("Tap", null, new Vector3(3, 0, 0)) };
+		c.checkPointWaitTime = new[] { 1f, 1f };
+		c.checkPointAnimStateParams = new[] { "Sit", "Drink" };
 		c.checkPointQueue = new List<DestinationTime>();
 		Host.Run(1.2f);
 		Assert.True(anim.GetBool("Sit") && anim.GetFloat("Speed") == 0);
-		Assert.True(c.transform.position == new Vector3(0, 0, 3));
-		Host.Run(1);
+		foreach (Transform p in c.checkPoints)
+		{
+			for (int i = 0; i < 90 && Vector3.Distance(c.transform.position, p.position) > 0.1f; i++) Host.Step();
+			Host.Step();
+			Assert.True(Vector3.Distance(c.transform.position, p.position) <= 0.1f && anim.GetFloat("Speed") == 0);
+		}
+		Assert.True(anim.GetBool("Drink"));
 		Assert.Empty(c.checkPointQueue);
 	}
 }
