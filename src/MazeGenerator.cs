@@ -25,10 +25,18 @@ public class MazeGenerator : MonoBehaviour {
 		List<MazeNode> visitedNodes = new List<MazeNode>();
 		visitedNodes.Add(startingNode);
 		MazeNode prevNode = startingNode;
+		Stack<MazeNode> path = new Stack<MazeNode>();
+		path.Push(prevNode);
 
-		// Walks until it reaches the last row, or stops early in a dead end.
-		while (!lastNodes.Contains(prevNode) && HasUnvisitedNeighbour(visitedNodes, prevNode)) {
-			prevNode = TryGetRandomNode(visitedNodes, prevNode);
+		// Walks until it reaches the last row, stepping back along the path out of a dead end.
+		while (!lastNodes.Contains(prevNode)) {
+			if (HasUnvisitedNeighbour(visitedNodes, prevNode)) {
+				prevNode = TryGetRandomNode(visitedNodes, prevNode);
+				path.Push(prevNode);
+			} else {
+				path.Pop();
+				prevNode = path.Peek();
+			}
 		}
 	}
 
@@ -56,23 +64,20 @@ public class MazeGenerator : MonoBehaviour {
 
 		visitedNodes.Add(retVal);
 
-		// Direction numbers match GetNodeByNumber: 0 is north, 1 east, 2 south, 3 west.
+		// Direction numbers match GetNodeByNumber: 0 is north, 1 east, 2 south, 3 west. The hedge
+		// between the two nodes is the southern one's topHedge or the eastern one's leftHedge.
 		switch(dirIndex){
 		case 0:
 			Destroy(retVal.topHedge);
 			break;
 		case 1:
-		if(retVal.EastNode != null){
-				Destroy (retVal.EastNode.leftHedge);
-			}
+			Destroy (retVal.leftHedge);
 			break;
 		case 2:
-			if(retVal.SouthNode != null){
-				Destroy (retVal.SouthNode.topHedge);
-			}
+			Destroy (currentNode.topHedge);
 			break;
 		case 3:
-			Destroy(retVal.leftHedge);
+			Destroy(currentNode.leftHedge);
 			break;
 		}
 		return retVal;
@@ -146,9 +151,9 @@ public class MazeGenerator : MonoBehaviour {
 
 				MazeNode westNode = currentNode.WestNode;
 				if(westNode != null){
-					// Column 0 has no west node, so its leftHedge stays null. With nodeDistance 5
-					// this piece sits 2.5 units left of the west node and 5 units toward -z.
-					GameObject hedge2 = (GameObject)Instantiate(hedgePiece, new Vector3(westNode.NodeCenter.x - nodeDistance / 2f, westNode.NodeCenter.y,westNode.NodeCenter.z - nodeDistance), Quaternion.AngleAxis(0, Vector3.up));
+					// Column 0 has no west node, so its leftHedge stays null. This piece sits halfway
+					// between the west node's centre and this node's centre.
+					GameObject hedge2 = (GameObject)Instantiate(hedgePiece, new Vector3(westNode.NodeCenter.x + nodeDistance / 2f, westNode.NodeCenter.y,westNode.NodeCenter.z), Quaternion.AngleAxis(0, Vector3.up));
 					currentNode.leftHedge = hedge2;
 				}
 

@@ -434,15 +434,23 @@ public class ControlsTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void Controls_MazeBuildsAGridOfHedgesAndOpensAPath()
+	public void Controls_MazeOpensAWayFromTheFirstRowToTheLast()
 	{
-		var hedge = Add<BoxCollider>("Hedge", null, new Vector3(0, 0, 100));
 		var maze = Add<MazeGenerator>("Maze");
-		maze.hedgePiece = hedge.gameObject;
+		maze.hedgePiece = Add<BoxCollider>("Hedge", null, new Vector3(0, 0, 100)).gameObject;
 		maze.mazeLeftCornerTransform = Add<Transform>("MazeCorner", null, new Vector3(-20, 0, 20));
 		Host.Step();
-		Assert.InRange(Object.FindObjectsOfType(typeof(BoxCollider)).Count(h => h.name == "Hedge(Clone)"), 91, 189);
-		Assert.True(hedge != null);
+		var hedges = Object.FindObjectsOfType(typeof(BoxCollider)).Select(h => ((BoxCollider)h).transform.position).ToList();
+		Func<int, Vector3> centre = n => new Vector3(-20 + 5 * (n % 10), 0, 20 - 5 * (n / 10));
+		var reached = new HashSet<int>(Enumerable.Range(0, 10));
+		var open = new Queue<int>(reached);
+		while (open.Count > 0)
+		{
+			int n = open.Dequeue();
+			foreach (int m in new[] { n - 10, n + 10, n % 10 > 0 ? n - 1 : -1, n % 10 < 9 ? n + 1 : -1 })
+				if (m >= 0 && m < 100 && !hedges.Any(h => Vector3.Distance(h, (centre(n) + centre(m)) / 2) < 0.01f) && reached.Add(m)) open.Enqueue(m);
+		}
+		Assert.Contains(reached, n => n >= 90);
 	}
 
 	[Fact]
