@@ -101,8 +101,11 @@ public class GUIManager : MonoBehaviour {
 
 		UpdateScore ();
 
-		// Start chooses between radar and compass once; RadarToggle switches them later.
-		if (radarEquippable.equipManager.IsEquipped(EquipAssets.RadarAsset.ToString())) {
+		// Start chooses between radar and compass once; RadarToggle switches them later. An earned
+		// radar's stored expiry is empty when none was earned.
+		string radarExpiry = dataStore.GetPlayerOption(PlayerData.BaldyRadar.ToString(), string.Empty);
+		if (radarEquippable.equipManager.IsEquipped(EquipAssets.RadarAsset.ToString())
+			|| (radarExpiry != string.Empty && DateTime.Parse(radarExpiry) > DateTime.Now)) {
 			SetBaldyRadar();
 		} else {
 			SetBaldyCompass();

@@ -8,7 +8,7 @@ using System;
 public class PersistentMenuItem : MonoBehaviour {
 	public Text text;
 
-	void Start() {
+	void OnEnable() {
 		OnChangeSetting();
 	}
 

@@ -294,16 +294,20 @@ public class ControlsTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void Controls_RadarMenuShowsOnlyAFutureExpiry()
+	public void Controls_RadarLevelAndMenuShowOnlyAFutureExpiry()
 	{
 		Store.SetPlayerOption(PlayerData.BaldyRadar.ToString(), DateTime.Now.AddDays(-1).ToString());
+		Assert.True(LoadPark().gui.radarArrow.enabled);
 		RadarMenuItem menu = Menu("Get a radar", true);
 		Host.Step();
 		Assert.Equal("Get a radar", menu.text.text);
-		string future = DateTime.Now.AddHours(2).ToString();
+		menu.gameObject.SetActive(false);
+		string future = DateTime.Now.AddDays(1).ToString();
 		Store.SetPlayerOption(PlayerData.BaldyRadar.ToString(), future);
-		menu.OnChangeSetting();
+		menu.gameObject.SetActive(true);
+		Host.Step();
 		Assert.Equal("Radar active until " + future, menu.text.text);
+		Assert.False(LoadPark().gui.radarArrow.enabled);
 	}
 
 	[Fact]
