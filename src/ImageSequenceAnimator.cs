@@ -20,9 +20,8 @@ public class ImageSequenceAnimator : MonoBehaviour {
 	// Advances the frame once per fixed time step
 	void FixedUpdate () {
 		if (autoCyclicAnimation) {
-			// Reaches Count for one step before wrapping to 0, so the last frame stays shown two
-			// steps.
-			currentIndex = currentIndex < imageSequence.Count ? currentIndex + 1: 0;
+			// Wraps to 0 after the last frame, so each frame is shown for one step.
+			currentIndex = currentIndex < imageSequence.Count - 1 ? currentIndex + 1: 0;
 		}
 	}
 
