@@ -29,9 +29,9 @@ public class AttackCollisionBehaviour : IPlayerCollisionBehaviour{
 
 	public void OnUpdate(){
 		if (isCollided) {
-			// hitDirection is not normalized, so the push speed grows with the distance at the
-			// moment of contact.
-			enemy.transform.Translate (hitDirection * Time.deltaTime * 5f);
+			// hitDirection is a world-space vector and not normalized, so the push speed grows with
+			// the distance at the moment of contact.
+			enemy.transform.Translate (hitDirection * Time.deltaTime * 5f, Space.World);
 		}
 	}
 

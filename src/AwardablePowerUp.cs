@@ -61,8 +61,11 @@ class AwardablePowerUp
 
 	public void TriggerPowerUp ()
 	{
-		// Changes only the in-memory count; it is saved on the next DetermineAward, and the icon
-		// text is not refreshed.
+		// Changes the in-memory count and the icon; the count is saved on the next DetermineAward.
 		numberOfPowerUps --;
+
+		powerUpTriggerIcon.SetActive (numberOfPowerUps > 0);
+
+		UpdatePowerUpIconCount ();
 	}
 }

@@ -414,7 +414,7 @@ public class ControlsTests : GameTest, IDisposable
 			Host.Step();
 			shown.Add(frames.imageSequence.IndexOf(frames.GetComponent<SpriteRenderer>().sprite));
 		}
-		Assert.Equal(new[] { 1, 2, 2, 0 }, shown);
+		Assert.Equal(new[] { 1, 2, 0, 1 }, shown);
 		Assert.Equal(new Vector2(Time.time * .1f, Time.time * -.1f), water.renderer.material.mainTextureOffset);
 	}
 

@@ -131,6 +131,9 @@ public class GameplayTests : GameTest
 		Assert.Contains(p.gui.powerUpText, GUI.drawn);
 		Host.Run(1.5f);
 		Assert.True(b.animator.GetBool("Caught") && p.player.GetComponent<Animator>().GetBool("Kick"));
+		Vector3 at = b.transform.position;
+		Host.Step();
+		Assert.True(Vector3.Angle(b.transform.position - at, at - p.player.transform.position) < 5);
 		Assert.Single(GA.events, e => e.Key == "PowerUpKick");
 		Host.Run(2.5f);
 		Assert.True(b == null);
@@ -274,9 +277,11 @@ public class GameplayTests : GameTest
 		});
 		Assert.True(a.powerUpTriggerIcon.activeSelf);
 		Assert.Equal("1", a.powerUpCount.text);
+		a.OnTrigger();
+		Assert.True(!a.powerUpTriggerIcon.activeSelf && a.powerUpCount.text == "0");
 		UntilCaught(p);
 		Assert.True(a.powerUpAwardNotification.activeSelf);
-		Assert.Equal(2, Store.GetPlayerOption(PlayerData.ThousandSlap.ToString(), 0));
+		Assert.Equal(1, Store.GetPlayerOption(PlayerData.ThousandSlap.ToString(), 0));
 		Assert.False(a.powerUpTriggerIcon.activeSelf);
 		Assert.False(ee.powerUpAwardNotification.activeSelf);
 	}

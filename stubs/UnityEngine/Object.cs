@@ -142,6 +142,8 @@ namespace UnityEngine
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 	}
 
+	public enum Space { World, Self }
+
 	public class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
@@ -190,7 +192,7 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
-		public void Translate(Vector3 translation) => position += rotation * translation;
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.World ? translation : rotation * translation;
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
 		public Transform Find(string childName) => children.FirstOrDefault(c => c.name == childName);
