@@ -13,6 +13,12 @@ public class ComicViewer : MonoBehaviour {
     void OnEnable()
     {
         currentIndex = 0;
+        // A panel or the share panel left open when the viewer closed is hidden, so it reopens on
+        // panel 0 alone.
+        foreach (ComicPanel comicPanel in comicPanels) {
+            comicPanel.gameObject.SetActive(false);
+        }
+        sharePanel.SetActive(false);
         if (comicPanels.Count > 0) {
             comicPanels[0].gameObject.SetActive(true);
         }

@@ -259,11 +259,14 @@ public class ServicesComicsTests : GameTest
 		Assert.NotNull(taken);
 		Assert.False(fbShare.screenShotContainer.activeSelf);
 
-		share.SetActive(false);
 		viewer.gameObject.SetActive(false);
 		viewer.gameObject.SetActive(true);
 		Host.Step();
-		Assert.True(first.gameObject.activeSelf);
+		Assert.True(first.gameObject.activeSelf && !share.activeSelf);
+		viewer.Next();
+		viewer.gameObject.SetActive(false);
+		viewer.gameObject.SetActive(true);
+		Assert.True(first.gameObject.activeSelf && !second.gameObject.activeSelf);
 		Assert.Same(clone, first.screenshot);
 		Assert.Equal(2, share.GetComponentsInChildren<Image>(true).Count(i => i.name.StartsWith("ScreenshotTemplate")));
 		viewer.Next();
