@@ -24,6 +24,7 @@ public class DestinationChar : LevelAware {
 	private Quaternion _lookRotation;
 	private Vector3 _direction;
 	private bool isWaiting = false;
+	private bool isGoingToCheckPoint = false;
 	private int counter;
 
 	public bool moveOnLevelStart = true;
@@ -60,6 +61,7 @@ public class DestinationChar : LevelAware {
 	}
 
 	public void GoToDestination(){
+		isGoingToCheckPoint = false;
 		GoToDestination(destinationTransform.position);
 	}
 
@@ -94,10 +96,10 @@ public class DestinationChar : LevelAware {
 	// Update is called once per frame
 	void Update () {
 		// Every tenth frame the destination is reset to destinationTransform, once the checkpoint
-		// queue is done and its last checkpoint reached.
+		// queue is done and its last checkpoint, if any, reached.
 		if (counter == 10) {
 			counter = 0;
-			if (checkPointQueue.Count == 0 && (checkPoints.Length == 0 || navMeshAgent.remainingDistance <= 0.1f)) {
+			if (checkPointQueue.Count == 0 && (!isGoingToCheckPoint || !navMeshAgent.pathPending && navMeshAgent.remainingDistance <= 0.1f)) {
 				GoToDestination();
 			}
 		}
@@ -105,8 +107,8 @@ public class DestinationChar : LevelAware {
 		counter++;
 
 		// The timer flag stops Invoke from being scheduled again each frame while the agent stays
-		// at the checkpoint.
-		if (navMeshAgent.enabled && navMeshAgent.pathStatus == NavMeshPathStatus.PathComplete && navMeshAgent.remainingDistance <= 0.1f && !isNextDestinationTimerSet){
+		// at the checkpoint. A path still pending may report the distance left to the last goal.
+		if (navMeshAgent.enabled && !navMeshAgent.pathPending && navMeshAgent.pathStatus == NavMeshPathStatus.PathComplete && navMeshAgent.remainingDistance <= 0.1f && !isNextDestinationTimerSet){
 			if (checkPointQueue.Count > 0){
 				DestinationTime dt = checkPointQueue[0];
 				animator.SetBool(dt.animStateParam, true); 
@@ -135,6 +137,7 @@ public class DestinationChar : LevelAware {
 		if (checkPointQueue.Count > 0){
 			DestinationTime dt = checkPointQueue[0];
 			GoToDestination(dt.destination);
+			isGoingToCheckPoint = true;
 			checkPointQueue.RemoveAt(0);
 			isNextDestinationTimerSet = false;
 			animator.SetFloat("Speed", 1f);

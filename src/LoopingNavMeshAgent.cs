@@ -11,15 +11,17 @@ public class LoopingNavMeshAgent : MonoBehaviour {
 	void Start(){
 		navMeshAgent = GetComponent<NavMeshAgent>();
 		navMeshAgent.updateRotation = updateRotation;
+		navMeshAgent.SetDestination(checkpoints[currentIndex].position);
 	}
 	void Update(){
 		CheckNextPath();
 	}
 	
 	private void CheckNextPath(){
-		// The agent moves on only when its path is complete and it is within 0.1 units of the
-		// goal. An empty checkpoints list throws here.
-		if(navMeshAgent.enabled && navMeshAgent.pathStatus == NavMeshPathStatus.PathComplete && navMeshAgent.remainingDistance <= 0.1f){
+		// The agent moves on only when its path is computed and complete and it is within 0.1 units
+		// of the goal, so a distance left over from the previous goal skips no checkpoint. An empty
+		// checkpoints list throws here and in Start.
+		if(navMeshAgent.enabled && !navMeshAgent.pathPending && navMeshAgent.pathStatus == NavMeshPathStatus.PathComplete && navMeshAgent.remainingDistance <= 0.1f){
 			// With 3 checkpoints the index runs 0, 1, 2, 0.
 			currentIndex = (currentIndex < checkpoints.Count -1) ?  currentIndex + 1 : 0;
 			navMeshAgent.SetDestination(checkpoints[currentIndex].position);

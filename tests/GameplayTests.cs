@@ -317,7 +317,7 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void GameplayPatrolLoopsItsCheckpoints()
 	{
-		var l = Add<LoopingNavMeshAgent>("Patrol");
+		var l = Add<LoopingNavMeshAgent>("Patrol", null, new Vector3(0, 0, -1));
 		l.GetComponent<NavMeshAgent>().speed = 4;
 		l.checkpoints = new List<Transform> { Add<Transform>("P0"), Add<Transform>("P1", null, new Vector3(4, 0, 0)), Add<Transform>("P2", null, new Vector3(4, 0, 4)) };
 		var turns = new List<Vector3>();
@@ -331,20 +331,27 @@ public class GameplayTests : GameTest
 		for (int i = 0; i < 4; i++) Assert.True(Vector3.Distance(turns[i], l.checkpoints[i % 3].position) <= 0.1f);
 	}
 
-	[Fact]
-	public void GameplayChaserWaitsAtItsCheckpoint()
+	// The checkpoints come as transforms, or as a queue filled in the inspector.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void GameplayChaserWaitsAtItsCheckpoint(bool queued)
 	{
 		var c = Add<DestinationChar>("Chaser");
 		c.gameObject.AddComponent<NavMeshAgent>().speed = 3;
 		var anim = c.gameObject.AddComponent<Animator>();
 		c.destinationTransform = Add<Transform>("Post", null, new Vector3(0, 0, 3));
-		c.checkPoints = new[] { Add<Transform>("Bench", null, new Vector3(3, 0, 3)), Add<Transform>("Tap", null, new Vector3(3, 0, 0)) };
+		Transform[] points = { Add<Transform>("Bench", null, new Vector3(3, 0, 3)), Add<Transform>("Tap", null, new Vector3(3, 0, 0)) };
+		c.checkPoints = queued ? new Transform[0] : points;
 		c.checkPointWaitTime = new[] { 1f, 1f };
 		c.checkPointAnimStateParams = new[] { "Sit", "Drink" };
 		c.checkPointQueue = new List<DestinationTime>();
+		if (queued)
+			for (int i = 0; i < 2; i++)
+				c.checkPointQueue.Add(new DestinationTime { destination = points[i].position, time = 1, animStateParam = c.checkPointAnimStateParams[i] });
 		Host.Run(1.2f);
 		Assert.True(anim.GetBool("Sit") && anim.GetFloat("Speed") == 0);
-		foreach (Transform p in c.checkPoints)
+		foreach (Transform p in points)
 		{
 			for (int i = 0; i < 90 && Vector3.Distance(c.transform.position, p.position) > 0.1f; i++) Host.Step();
 			Host.Step();

@@ -147,6 +147,8 @@ namespace UnityEngine
 		public bool updateRotation { get; set; } = true;
 		public Vector3 destination { get; private set; }
 		public bool hasPath { get; private set; }
+		/// <summary>A straight path needs no computing, so it is never pending.</summary>
+		public bool pathPending => false;
 		public NavMeshPathStatus pathStatus => NavMeshPathStatus.PathComplete;
 		public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
 		bool stopped;
