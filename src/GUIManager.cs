@@ -251,6 +251,10 @@ public class GUIManager : MonoBehaviour {
 	public void OnPowerDown() {
 		isPowerUp = false;
 		isPowerFading = false;
+		// The fade leaves the icon's alpha where it stopped; the next power-up shows it opaque.
+		Color iconColor = powerUpIconTexture.color;
+		iconColor.a = 1;
+		powerUpIconTexture.color = iconColor;
 	}
 
 	public void OnGameOver() {
@@ -375,8 +379,8 @@ public class GUIManager : MonoBehaviour {
 		}
 
 		if (floatingArrow != null) {
-			// Reads lastSpawnedEnemy without a null check, although the list below filters nulls.
-			floatingArrow.ArrowTarget = lastSpawnedEnemy.transform;
+			// With no enemy spawned yet, or the last one destroyed, the arrow has no target.
+			floatingArrow.ArrowTarget = lastSpawnedEnemy != null ? lastSpawnedEnemy.transform : null;
 		}
 
 		radarItems.Add(lastSpawnedEnemy);

@@ -75,6 +75,11 @@ public class JoyStick : MonoBehaviour {
 			mouseDown = false;
 			// Zeroing forward makes the next SimpleMove stop the player.
 			forward = new Vector3(0, 0, 0);
+			// Releasing the mouse, which steers as finger 0, frees the joystick as a lifted finger
+			// does.
+			if(joyStickFingerId == 0) {
+				joyStickFingerId = -1;
+			}
 		}
 		
 		if (mouseDown) {

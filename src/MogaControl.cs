@@ -30,10 +30,11 @@ public class MogaControl : MonoBehaviour {
 
 	
 	private Vector3 moveDir;
+	// The direction that SendInput's buttons hold until their release; Update adds it to the axes.
+	private Vector3 buttonMoveDir;
 	
 	public void OnEnable() {
-		// ToggleMoga uses the panel without checking it, and OnDisable calls it without this
-		// guard.
+		// ToggleMoga uses the panel without checking it, so OnDisable has the same guard.
 		if(mogaStatusPanelGameObject){
 			ToggleMoga(true);
 		}
@@ -54,7 +55,9 @@ public class MogaControl : MonoBehaviour {
 	}
 	
 	public void OnDisable() {
-		ToggleMoga(false);
+		if(mogaStatusPanelGameObject){
+			ToggleMoga(false);
+		}
 	}
 	
 	void Start () {
@@ -94,15 +97,16 @@ public class MogaControl : MonoBehaviour {
 			// Normalize below cancels this scaling, so the result is a vector of length 1 or 0.
 			moveZ *= maximumPlayerVelocity;
 			moveX *= maximumPlayerVelocity;
-			moveDir = new Vector3(moveX, 0f, moveZ);
-			moveDir.Normalize();
+			buttonMoveDir = new Vector3(moveX, 0f, moveZ);
+			buttonMoveDir.Normalize();
 		}
 	}
 	
 	
 	private void InitMoga(){
 		if(!mogaFound){
-			mogaStatus.text = "MngFound";
+			if(mogaStatus)
+				mogaStatus.text = "MngFound";
 			Moga_Input.RegisterMogaController();
 			if(mogaManagerScript != null){
 				aButtonKeyCode = mogaManagerScript.p1ButtonA;
@@ -110,7 +114,8 @@ public class MogaControl : MonoBehaviour {
 				xButtonKeyCode = mogaManagerScript.p1ButtonX;
 				yButtonKeyCode =mogaManagerScript.p1ButtonY;
 				mogaFound = true;
-				mogaStatus.text = "MTrue";
+				if(mogaStatus)
+					mogaStatus.text = "MTrue";
 			}
 		}
 	}
@@ -118,10 +123,13 @@ public class MogaControl : MonoBehaviour {
 		// moveDir has length 1 or 0, so speed is at most maximumPlayerVelocity. SimpleMove also
 		// applies gravity.
 		controller.SimpleMove(moveDir * maximumPlayerVelocity);
-		Quaternion newRot = Quaternion.LookRotation(moveDir);
-		// Each frame the player turns a fraction of the remaining angle toward the target, which
-		// smooths the turn.
-		transform.rotation = Quaternion.Slerp(transform.rotation, newRot, Time.deltaTime * 2f);
+		// Facing is updated only while there is an input direction.
+		if (moveDir.magnitude > 0) {
+			Quaternion newRot = Quaternion.LookRotation(moveDir);
+			// Each frame the player turns a fraction of the remaining angle toward the target, which
+			// smooths the turn.
+			transform.rotation = Quaternion.Slerp(transform.rotation, newRot, Time.deltaTime * 2f);
+		}
 		animator.SetFloat("Speed", Mathf.Abs(controller.velocity.magnitude));
 	}
 	
@@ -130,7 +138,7 @@ public class MogaControl : MonoBehaviour {
 		float hor = Moga_Input.GetAxis("Horizontal");
 		float vert = -Moga_Input.GetAxis("Vertical");
 		
-		moveDir = new Vector3(hor, 0f, vert);
+		moveDir = new Vector3(hor, 0f, vert) + buttonMoveDir;
 		moveDir.Normalize();
 		MovePlayer(moveDir);
 

@@ -52,6 +52,9 @@ public class ControlsTests : GameTest, IDisposable
 	{
 		GameObject player = Rig();
 		JoyStick stick = Stick();
+		var ground = Add<BoxCollider>("Ground");
+		ground.size = new Vector3(40, .1f, 40);
+		ground.gameObject.layer = 5;
 		Press(new Vector3(1.5f, 0, 0));
 		Host.Run(1);
 		Assert.InRange(player.transform.position.x, 2.8f, 3.2f);
@@ -62,6 +65,9 @@ public class ControlsTests : GameTest, IDisposable
 		Host.Run(1);
 		Assert.Equal(stop, player.transform.position);
 		Assert.Equal(GameObject.Find("JoyStickBase").transform.position, stick.transform.position);
+		Press(new Vector3(6, 0, 0));
+		Host.Run(.5f);
+		Assert.Equal(stop, player.transform.position);
 	}
 
 	[Fact]
@@ -97,16 +103,22 @@ public class ControlsTests : GameTest, IDisposable
 		Assert.Equal(3.5f, Speed(park.player), 2);
 	}
 
+	static MogaControl Moga(GameObject player)
+	{
+		var moga = player.AddComponent<MogaControl>();
+		moga.controller = player.GetComponent<CharacterController>();
+		moga.animator = player.GetComponent<Animator>();
+		moga.mogaManagerScript = Add<Moga_ControllerManager>("MogaManager");
+		return moga;
+	}
+
 	[Fact]
 	public void Controls_ControllerAxesMoveAndTurnThePlayer()
 	{
 		GameObject player = Rig();
-		var moga = player.AddComponent<MogaControl>();
-		moga.controller = player.GetComponent<CharacterController>();
-		moga.animator = player.GetComponent<Animator>();
+		MogaControl moga = Moga(player);
 		moga.mogaStatus = Label("MogaStatus", null);
 		moga.mogaStatusPanelGameObject = Inactive("MogaPanel");
-		moga.mogaManagerScript = Add<Moga_ControllerManager>("MogaManager");
 		moga.mogaManagerObject = moga.mogaManagerScript.gameObject;
 		Moga_Input.axes["Horizontal"] = 1;
 		Host.Run(1);
@@ -114,6 +126,24 @@ public class ControlsTests : GameTest, IDisposable
 		Assert.True(player.transform.forward.x > .5f);
 		Assert.True(moga.mogaStatusPanelGameObject.activeSelf && Moga_Input.UpdateEnable && moga.mogaManagerScript.initialised);
 		Assert.Equal("MTrue", moga.mogaStatus.text);
+	}
+
+	[Fact]
+	public void Controls_ControllerButtonHoldsItsDirectionWithoutStatusTextAndIdleKeepsTheFacing()
+	{
+		GameObject player = Rig();
+		MogaControl moga = Moga(player);
+		Host.Step();
+		moga.SendInput(21);
+		Host.Run(1);
+		Assert.InRange(player.transform.position.x, 3.3f, 3.7f);
+		Assert.True(player.transform.forward.x > .5f);
+		moga.SendInput(21, true);
+		Vector3 stop = player.transform.position;
+		Quaternion facing = player.transform.rotation;
+		Host.Run(.5f);
+		Assert.Equal(stop, player.transform.position);
+		Assert.Equal(facing, player.transform.rotation);
 	}
 
 	[Fact]
@@ -211,6 +241,9 @@ public class ControlsTests : GameTest, IDisposable
 		Vector3 arrow = park.gui.floatingArrow.transform.position;
 		Assert.InRange(arrow.x, 600, 620);
 		Assert.InRange(arrow.y, 410, 420);
+		park.gui.LastSpawnedEnemy = null;
+		Host.Step();
+		Assert.Null(park.gui.floatingArrow.ArrowTarget);
 	}
 
 	[Fact]
