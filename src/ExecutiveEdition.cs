@@ -93,6 +93,7 @@ public class ExecutiveEdition : MonoBehaviour {
 			if (hashtable.ContainsKey("highScores") && hashtable["highScores"] != null && hashtable["highScores"].GetType() == typeof(Hashtable)){
 				Hashtable highScores = (Hashtable)hashtable["highScores"];
 				int maxHighScore = 0;
+				maxHighScore = dataStore.GetPlayerOption<int>(PlayerData.HighScore.ToString (), maxHighScore);
 
 				foreach (object entry in highScores){
 					Debug.Log (entry);
@@ -111,8 +112,7 @@ public class ExecutiveEdition : MonoBehaviour {
 					dataStore.SetPlayerOption<int>(highScoreKey, currentHighScore);
 				}
 
-				// Overall high score becomes the largest remote score, ignoring local per-level
-				// values.
+				// Overall high score becomes the larger of the local one and the largest remote score.
 				dataStore.SetPlayerOption<int>(PlayerData.HighScore.ToString (), maxHighScore);
 			}
 			if (hashtable.ContainsKey ("coins")) {
