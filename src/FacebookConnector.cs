@@ -159,9 +159,11 @@ public class FacebookConnector : MonoBehaviour {
 		if (result != null) {
 			var responseObject = Json.Deserialize(result.Text) as Dictionary<string, object>;
 			object obj = 0; 
-			// "cancelled" is tested before "request". Any other response shows the dictionary's
-			// ToString text.
-			if(responseObject.TryGetValue ("cancelled", out obj)) {
+			// "cancelled" is tested before "request". An empty or unreadable response shows the
+			// error, and any other response the dictionary's ToString text.
+			if(responseObject == null) {
+				result_string = result.Error;
+			} else if(responseObject.TryGetValue ("cancelled", out obj)) {
 				Debug.Log ("Request cancelled");
 				result_string = "Request cancelled";
 			} else if(responseObject.TryGetValue ("request", out obj)) {
@@ -212,7 +214,10 @@ public class FacebookConnector : MonoBehaviour {
     }
 
 	private void PostImageAfterLogin( FBResult result ){
-		PostImage (tempImage, tempMessage);
+		// A cancelled or failed login posts nothing, rather than asking for the login again.
+		if (FB.IsLoggedIn) {
+			PostImage (tempImage, tempMessage);
+		}
 	}
 
 
@@ -256,7 +261,7 @@ public class FacebookConnector : MonoBehaviour {
     /// <summary>
     /// Expects {"data":[{"user":{"name":...},"score":...}]}. Keys outside "data" are ignored. An
     /// entry without a score keeps 0, and one without a name keeps null. Scores and names are also
-    /// appended to popupText.
+    /// appended to popupText. An empty or unreadable body, as a failed request gives, has no scores.
     /// </summary>
     List<PlayerScore> ParseScore(string scoreJson)
     {
@@ -265,6 +270,9 @@ public class FacebookConnector : MonoBehaviour {
 
 		List<PlayerScore> scorelist = new List<PlayerScore>();
 
+		if (dict == null) {
+			return scorelist;
+		}
 
 		foreach(KeyValuePair<string,object> val in dict)
 		{
