@@ -14,6 +14,8 @@ public class EnemySpeedChanger : MonoBehaviour
     {
         ChangeEnemySpeed(tempSpeed);
         Invoke("Revert", duration);
+        // OnDisable hid the clock at the end of the last use.
+        clock.gameObject.SetActive(true);
         clock.SetTrigger("TriggerClock");
         equippablePowerUpBehaviour.OnTrigger();
         banner.SetActive(true);
