@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using AssemblyCSharp;
 
 public class AcquirableRadar : AcquirableAsset {
 
@@ -30,7 +31,7 @@ public class AcquirableRadar : AcquirableAsset {
 			if (r == UnityEngine.Advertisements.ShowResult.Finished) {
 					// Stores an expiry one day ahead as a local-time string, e.g. watched at 10:00
 					// expires 10:00 the next day.
-					dataStore.SetPlayerOption (PlayerData.BaldyRadar.ToString(), DateTime.Now.AddDays (1).ToString());
+					dataStore.SetPlayerOption (PlayerData.BaldyRadar.ToString(), DateTime.Now.AddDays (Constants.RADAR_AFTER_AD_EXPIRY_DAYS).ToString());
 					guiManager.SetBaldyRadar ();
 					
 					enableUnlockRadar = false;

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using AssemblyCSharp;
 
 public class AdManager : MonoBehaviour {
 
@@ -10,7 +11,7 @@ public class AdManager : MonoBehaviour {
 
 	void Awake() {
 		// Initialised in Awake so it runs before any Start that asks for ads.
-		Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID", false);
+		Advertisement.Initialize (Constants.GAME_ID_UNITY_ADS, false);
 
 		Debug.Log ("Awake called on AdManager");
 	}

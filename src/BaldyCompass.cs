@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
+using AssemblyCSharp;
 
 public class BaldyCompass : IPlottable
 {
@@ -21,7 +22,7 @@ public class BaldyCompass : IPlottable
 
 	public void Update (List<GameObject> radarItems)
 	{
-		radarItems = radarItems.Where (x => x.tag == "Neutral").ToList ();
+		radarItems = radarItems.Where (x => x.tag == Constants.TAG_NEUTRAL).ToList ();
 		if (radarItems.Count > 0) {
 			// Takes the last Neutral item as the target, so list order decides which one.
 			GameObject nearestBaldy = radarItems [radarItems.Count - 1];

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
+using AssemblyCSharp;
 
 /// <summary>
 /// Plots items on a HUD image as markers placed by their x/z offset from the player, keeping one
@@ -77,7 +78,7 @@ public class BaldyRadar : IPlottable {
 
             // An object tagged "Empty" loses its marker; any other tag keeps a marker that is
             // created if needed and moved every frame.
-            if (obj.tag == "Empty" && plottedItems.ContainsKey(obj)) {
+            if (obj.tag == Constants.TAG_EMPTY && plottedItems.ContainsKey(obj)) {
                 
                 plottedItem = plottedItems[obj];
                 UnityEngine.Object.Destroy(plottedItem);
@@ -92,12 +93,12 @@ public class BaldyRadar : IPlottable {
                 }
 
                 // Other tags keep whatever color the marker already has.
-                if (obj.tag == "Hostile") {
+                if (obj.tag == Constants.TAG_HOSTILE) {
                     plottedItem.color = Color.red;
-                } else if (obj.tag == "Neutral") {
+                } else if (obj.tag == Constants.TAG_NEUTRAL) {
                     plottedItem.color = Color.white;
                 }
-                else if (obj.tag == "PowerUp") {
+                else if (obj.tag == Constants.TAG_POWER_UP) {
                     plottedItem.color = Color.yellow;
                 }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using AssemblyCSharp;
 
 /// <summary>
 /// Per-enemy hub: swaps slap and collision strategies for normal, watermelon-head and power-up
@@ -53,7 +54,7 @@ public class EnemyEventListener : InputEvenListener, Spawnable<EnemyEventListene
 		if (!slapped) {
 			if (slapBehaviour.OnWakingSlap()) {
 				slapped = true;
-				tag = "Hostile";
+				tag = Constants.TAG_HOSTILE;
 			} else {
 				slapCloserToolTip.Activate();
 			}

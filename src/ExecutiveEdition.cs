@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using AssemblyCSharp;
 
 public class ExecutiveEdition : MonoBehaviour {
 
@@ -98,8 +99,7 @@ public class ExecutiveEdition : MonoBehaviour {
 				foreach (object entry in highScores){
 					Debug.Log (entry);
 
-					string key = "HighScore_{0}";
-					string highScoreKey = string.Format(key, ((DictionaryEntry)entry).Key);
+					string highScoreKey = string.Format(Constants.LEVEL_HIGHSCORE, ((DictionaryEntry)entry).Key);
 					int currentHighScore = 0;
 					currentHighScore = dataStore.GetPlayerOption<int>(highScoreKey, currentHighScore);
 					// Remote scores must be numeric strings; a non-string or unparsable value

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Facebook.MiniJSON;
 using UnityEngine.UI;
+using AssemblyCSharp;
 
 public class FacebookConnector : MonoBehaviour {
 
@@ -188,9 +189,9 @@ public class FacebookConnector : MonoBehaviour {
         FB.Feed(
             string.Empty,
             "http://www.game-home.example/?fb_"+urlTag,
-            "Slap the Baldy",
-            "Join the Slap the Baldy Challenge and fight off the horde of Baldies",
-			"Help support indie games like/comment/share to help us create better games.",
+            Constants.GAME_NAME,
+            Constants.FACEBOOK_POST_CAPTION,
+			Constants.FACEBOOK_POST_DESCRIPTION,
             "https://images.example/share-picture.png",
             string.Empty,
 			string.Empty,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using UnityEngine.UI;
+using AssemblyCSharp;
 
 /// <summary>
 /// Drives the in-match HUD: score text, pulsing banners drawn through OnGUI, the radar or compass,
@@ -81,7 +82,7 @@ public class GUIManager : MonoBehaviour {
 	private void Start() {
         // The per-level best is stored under a key built from the scene name, so each level keeps
         // its own best.
-        levelHighScoreKey = string.Format ("HighScore_{0}", Application.loadedLevelName);
+        levelHighScoreKey = string.Format (Constants.LEVEL_HIGHSCORE, Application.loadedLevelName);
 
 		dataStore = EncryptedDataStore.Instance ();
 		guiScaler = new GUIScaler();

@@ -1,11 +1,12 @@
 using UnityEngine;
+using AssemblyCSharp;
 
 /// <summary>
 /// Scales IMGUI drawing laid out for 640x480 to the current screen by swapping GUI.matrix.
 /// </summary>
 public class GUIScaler{
-	private float originalScreenWidth =			640f; // The width of the screen that the GUI
-	private float originalScreenHeight =		480f; // And height that it was designed for.
+	private float originalScreenWidth =			Constants.TARGET_DEVICE_WIDTH; // The width of the screen that the GUI
+	private float originalScreenHeight =		Constants.TARGET_DEVICE_HEIGHT; // And height that it was designed for.
 	private Vector3 scalingVector;
 	private Matrix4x4 originalMatrix;
 	private Matrix4x4 scalingMatrix;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using AssemblyCSharp;
 
 public class LevelMenuImageUnlock : MonoBehaviour {
 	public List<LevelImage> levelImages;
@@ -10,7 +11,7 @@ public class LevelMenuImageUnlock : MonoBehaviour {
 		foreach (LevelImage levelImage in levelImages) {
 			int levelHighScore = 0;
 			int levelUnlocked = 0;
-			levelHighScore = dataStore.GetPlayerOption (string.Format("HighScore_{0}", levelImage.levelName), levelHighScore);
+			levelHighScore = dataStore.GetPlayerOption (string.Format(Constants.LEVEL_HIGHSCORE, levelImage.levelName), levelHighScore);
 			// levelName must equal the key under which the unlock flag was stored.
 			levelUnlocked = dataStore.GetPlayerOption (levelImage.levelName, levelUnlocked);
 			// The marker is shown only for levels that are unlocked but have no score yet. It is

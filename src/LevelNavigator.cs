@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
+using AssemblyCSharp;
 		
 /// <summary>
 /// Enables the button once the high score meets minimumRequiredScore, or when a stored unlock flag
@@ -23,7 +24,7 @@ public class LevelNavigator : MonoBehaviour {
 		dataStore = EncryptedDataStore.Instance();
 		// The key uses the scene that is loaded now, not levelFileName, so every button in this
 		// scene reads the same high score.
-		string key = String.Format("HighScore_{0}", Application.loadedLevelName);
+		string key = String.Format(Constants.LEVEL_HIGHSCORE, Application.loadedLevelName);
 		highScore = dataStore.GetPlayerOption(key, highScore);
 		levelReqStatement = String.Format(levelRequirement, minimumRequiredScore);
 

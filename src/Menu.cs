@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using AssemblyCSharp;
 
 /**
  * Manages the sound button, button of the menu,
@@ -46,7 +47,7 @@ public class Menu: MonoBehaviour {
 	void Start () {
 		// Positions assume a 640 by 480 layout. With the default sizes, resume is at (200, 190)
 		// and quit is at (200, 240), straight below it.
-		buttonLeft = 640 - buttonWidth;
+		buttonLeft = Constants.TARGET_DEVICE_WIDTH - buttonWidth;
 		resumeButtonLeft = 320 - (resumeButtonWidth / 2);
 		resumeButtonTop = 240 - (resumeButtonHeight);
 		quitButtonLeft = 320 - (quitButtonWidth / 2);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AssemblyCSharp;
 
 public class PowerUp : MonoBehaviour, Spawnable<PowerUp>
 {
@@ -45,7 +46,7 @@ public class PowerUp : MonoBehaviour, Spawnable<PowerUp>
     protected virtual void OnAcquire()
     {
         gameEventListener.OnPowerUp();
-        tag = "Empty";
+        tag = Constants.TAG_EMPTY;
         if (particleAnimator != null)
         {
             particleAnimator.SetBool("Powerup", true);
