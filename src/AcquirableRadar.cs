@@ -23,10 +23,10 @@ public class AcquirableRadar : AcquirableAsset {
 		actionCallback = delegate(UnityEngine.Advertisements.ShowResult r) {
 			Debug.Log ("VideoAd Callback " + r);
 			
-			string radarAquiredText = string.Empty;
+			string radarAcquiredText = string.Empty;
 			
 			// Default message for skipped or failed views, replaced only on Finished.
-			radarAquiredText = "You need to watch the Ad until completion to get the Radar.";
+			radarAcquiredText = "You need to watch the Ad until completion to get the Radar.";
 			
 			if (r == UnityEngine.Advertisements.ShowResult.Finished) {
 					// Stores an expiry one day ahead as a local-time string, e.g. watched at 10:00
@@ -36,10 +36,10 @@ public class AcquirableRadar : AcquirableAsset {
 					
 					enableUnlockRadar = false;
 
-					radarAquiredText = "Radar Aquired";
+					radarAcquiredText = "Radar Aquired";
 			}	
 			popupPanel.SetActive (true);
-			popupText.text = radarAquiredText;
+			popupText.text = radarAcquiredText;
 		};
 
 	}

@@ -13,9 +13,9 @@ public class AdMobManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		string interstitiatId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+		string interstitialId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 
-		interstitial = new InterstitialAd(interstitiatId);
+		interstitial = new InterstitialAd(interstitialId);
 
 		interstitial.AdFailedToLoad += HandleAdFailedToLoad;
 		

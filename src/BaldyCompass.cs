@@ -25,9 +25,9 @@ public class BaldyCompass : IPlottable
 		radarItems = radarItems.Where (x => x.tag == Constants.TAG_NEUTRAL).ToList ();
 		if (radarItems.Count > 0) {
 			// Takes the last Neutral item as the target, so list order decides which one.
-			GameObject nearestBaldy = radarItems [radarItems.Count - 1];
-			if (nearestBaldy != null) {
-				Vector3 targetPosition = nearestBaldy.transform.position;
+			GameObject targetBaldy = radarItems [radarItems.Count - 1];
+			if (targetBaldy != null) {
+				Vector3 targetPosition = targetBaldy.transform.position;
 				Vector3 myPosition = this.player.transform.position;
 				Vector3 direction = targetPosition - myPosition;
 				float angle = 0;

@@ -40,28 +40,28 @@ public class BaldyRadar : IPlottable {
 	/// Destroys the markers but leaves the dictionary holding references to them.
 	/// </summary>
 	public void Clear() {
-		foreach (var kpv in plottedItems) {
-            if (kpv.Value != null) {
-                UnityEngine.Object.Destroy(kpv.Value);
+		foreach (var plotted in plottedItems) {
+            if (plotted.Value != null) {
+                UnityEngine.Object.Destroy(plotted.Value);
             }
 		}
 	}
 	
 	public void Update (List<GameObject> radarItems) {
-		var hudImage = radar.GetComponent<RectTransform> ().rect;
+		var radarRect = radar.GetComponent<RectTransform> ().rect;
 
         // Pixels per world unit: half the radar width covers terrainRadius. A 200 px radar with
         // radius 26 gives about 3.85.
-        var scale = (hudImage.width / 2f) / terrainRadius;
+        var scale = (radarRect.width / 2f) / terrainRadius;
 
         var kvpToRemove = new List<GameObject>();
 
 		// Markers of destroyed objects are destroyed here; Unity's null check treats a destroyed
 		// GameObject key as null.
 		var plottedItemsList = plottedItems.ToList ();
-		foreach (var gameObj in plottedItemsList) {
-			if (gameObj.Key == null) {
-				UnityEngine.Object.Destroy(gameObj.Value);
+		foreach (var plotted in plottedItemsList) {
+			if (plotted.Key == null) {
+				UnityEngine.Object.Destroy(plotted.Value);
 			}
 		}
 		plottedItemsList.RemoveAll (go => go.Key == null);

@@ -108,9 +108,9 @@ public class Clickable : MonoBehaviour
                 Debug.Log("Touch Detected on : " + go.name);
                 // The click counts only when the hit transform is this object's own transform, not
                 // just one with the same name.
-                bool bHash = hit.transform.GetHashCode() == transform.GetHashCode();
+                bool isSameTransform = hit.transform.GetHashCode() == transform.GetHashCode();
                 
-                if (hit.transform.name == transform.name && bHash)
+                if (hit.transform.name == transform.name && isSameTransform)
                 {   
                     // OnInputEvent runs before clickListenerBehaviour, and clickListenerBehaviour
                     // must be assigned or a matching click throws.

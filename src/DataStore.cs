@@ -55,23 +55,23 @@ public class DataStore : IDataStore
     /// The second argument supplies both the type and the default; a key that is missing returns
     /// PlayerPrefs' own default (0 or an empty string), not this value.
     /// </summary>
-    public T GetPlayerOption<T>(string option, T type)
+    public T GetPlayerOption<T>(string option, T value)
     {
         // Calling GetType on a null string default throws.
-        if (type.GetType() == typeof(int))
+        if (value.GetType() == typeof(int))
         {
-            type = (T)(object)PlayerPrefs.GetInt(option);
+            value = (T)(object)PlayerPrefs.GetInt(option);
         }
-        else if (type.GetType() == typeof(string))
+        else if (value.GetType() == typeof(string))
         {
-            type = (T)(object)PlayerPrefs.GetString(option);
+            value = (T)(object)PlayerPrefs.GetString(option);
         }
-        else if (type.GetType() == typeof(float))
+        else if (value.GetType() == typeof(float))
         {
-            type = (T)(object)PlayerPrefs.GetFloat(option);
+            value = (T)(object)PlayerPrefs.GetFloat(option);
         }
         // if PlayerPrefs isn't your cup of tea, or you're simply short on PlayerPrefs you can use an alternate method here
 
-        return type;
+        return value;
     }
 }

@@ -7,17 +7,17 @@ public class DefaultPlayerCollisionBehaviour : IPlayerCollisionBehaviour{
 	private DestinationChar destinationChar;
 	private NavMeshAgent navMeshAgent;
 	private Animator animator;
-	private GUIManager scoreBoard;
+	private GUIManager guiManager;
 	private GameEventListener gameEventListener;
 
-	public DefaultPlayerCollisionBehaviour(GameObject player, EnemyEventListener enemy, float distanceToCollide, GUIManager scoreBoard, GameEventListener gameEventListener){
+	public DefaultPlayerCollisionBehaviour(GameObject player, EnemyEventListener enemy, float distanceToCollide, GUIManager guiManager, GameEventListener gameEventListener){
 		this.player = player;
 		this.enemy = enemy;
 		this.distanceToCollide = distanceToCollide;
 		destinationChar = enemy.GetComponent<DestinationChar>();
 		navMeshAgent = enemy.GetComponent<NavMeshAgent>();
 		animator = enemy.GetComponent<Animator>();
-		this.scoreBoard = scoreBoard;
+		this.guiManager = guiManager;
 		this.gameEventListener = gameEventListener;
 	}
 

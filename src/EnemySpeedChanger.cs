@@ -49,8 +49,8 @@ public class EnemySpeedChanger : MonoBehaviour
     {
         // Only enemies present at this moment change; ones spawned during the effect keep their
         // own speed.
-        EnemyEventListener[] array = (EnemyEventListener[])FindObjectsOfType(typeof(EnemyEventListener));
-        foreach (EnemyEventListener e in array)
+        EnemyEventListener[] enemies = (EnemyEventListener[])FindObjectsOfType(typeof(EnemyEventListener));
+        foreach (EnemyEventListener e in enemies)
         {
             // Animation rate scales with movement speed relative to 3, so a tempSpeed of 1 plays
             // at 1/3 and an originalSpeed of 3 plays at normal rate 1.

@@ -86,10 +86,10 @@ public class EquipManager : MonoBehaviour, IEquipManager {
 
 		//Determine where to put new asset
 		if (!isEmptySlot && !isAlreadyEquip) {
-			string LastInsertEquiKey = string.Empty;
-			LastInsertEquiKey = dataStore.GetPlayerOption<string>(LAST_INSERT_EQUIP, LastInsertEquiKey);
+			string lastInsertEquipKey = string.Empty;
+			lastInsertEquipKey = dataStore.GetPlayerOption<string>(LAST_INSERT_EQUIP, lastInsertEquipKey);
 			//slot number
-			int equipKeyIndex = equipKeys.IndexOf(LastInsertEquiKey);
+			int equipKeyIndex = equipKeys.IndexOf(lastInsertEquipKey);
 
 			// Slot after the last written one, wrapping; e.g. with 2 slots last index 1 gives 0.
 			// An unknown last key gives index -1, so slot 0.

@@ -154,7 +154,7 @@ public class FacebookConnector : MonoBehaviour {
 	{
 		if(blockingOverlay!=null)
 			blockingOverlay.SetActive(false);
-		string result_string = string.Empty;
+		string resultString = string.Empty;
 		
 		Debug.Log("appRequestCallback: " + ((object)result));
 		if (result != null) {
@@ -163,18 +163,18 @@ public class FacebookConnector : MonoBehaviour {
 			// "cancelled" is tested before "request". An empty or unreadable response shows the
 			// error, and any other response the dictionary's ToString text.
 			if(responseObject == null) {
-				result_string = result.Error;
+				resultString = result.Error;
 			} else if(responseObject.TryGetValue ("cancelled", out obj)) {
 				Debug.Log ("Request cancelled");
-				result_string = "Request cancelled";
+				resultString = "Request cancelled";
 			} else if(responseObject.TryGetValue ("request", out obj)) {
-				result_string = "Request sent ";
+				resultString = "Request sent ";
 				Debug.Log("Request sent");
 			}else
-				result_string = responseObject.ToString ();
+				resultString = responseObject.ToString ();
 		}
 		popupPanel.SetActive(true);
-        popupText.text = result_string;
+        popupText.text = resultString;
 	}
     
 
@@ -269,53 +269,53 @@ public class FacebookConnector : MonoBehaviour {
 
 		Dictionary<string, object> dict =  Json.Deserialize(scoreJson) as Dictionary<string, object>;
 
-		List<PlayerScore> scorelist = new List<PlayerScore>();
+		List<PlayerScore> scoreList = new List<PlayerScore>();
 
 		if (dict == null) {
-			return scorelist;
+			return scoreList;
 		}
 
-		foreach(KeyValuePair<string,object> val in dict)
+		foreach(KeyValuePair<string,object> field in dict)
 		{
-			Debug.Log("SCORE_KEY_VAL = " + val.Key + " = " + val.Value);
-			if(val.Key == "data")
+			Debug.Log("SCORE_KEY_VAL = " + field.Key + " = " + field.Value);
+			if(field.Key == "data")
 			{
 
-				IList ll = val.Value as IList;
+				IList dataList = field.Value as IList;
 
-				Debug.Log("**** " + ll);
-				foreach(object l in ll)
+				Debug.Log("**** " + dataList);
+				foreach(object item in dataList)
 				{
-					Debug.Log ("### " + l);
-					Dictionary<string, object> _dataDict =  l as Dictionary<string, object>;
-					PlayerScore ps; ps = new PlayerScore();
+					Debug.Log ("### " + item);
+					Dictionary<string, object> itemDict =  item as Dictionary<string, object>;
+					PlayerScore playerScore = new PlayerScore();
 
-					foreach(KeyValuePair<string,object> l2 in _dataDict){
+					foreach(KeyValuePair<string,object> itemField in itemDict){
 
-						if(l2.Key == "score")
+						if(itemField.Key == "score")
 						{
-							popupText.text += l2.Key  + " = " + l2.Value;
+							popupText.text += itemField.Key  + " = " + itemField.Value;
 
 							// MiniJSON gives a boxed number, so the score is parsed from its text.
-							ps.Score = int.Parse(l2.Value.ToString());
+							playerScore.Score = int.Parse(itemField.Value.ToString());
 						}
-						else if(l2.Key == "user")
+						else if(itemField.Key == "user")
 						{
-							Dictionary<string, object> user = l2.Value as Dictionary<string, object>;
-							foreach(KeyValuePair<string,object> user2 in user)
+							Dictionary<string, object> user = itemField.Value as Dictionary<string, object>;
+							foreach(KeyValuePair<string,object> userField in user)
 							{
-								if(user2.Key == "name")
+								if(userField.Key == "name")
 								{
-									popupText.text += user2.Value;
-									ps.Name = user2.Value as string;
+									popupText.text += userField.Value;
+									playerScore.Name = userField.Value as string;
 								}
 							}
 						}
 						else
-							Debug.Log (l2.Key  + " = " + l2.Value);
+							Debug.Log (itemField.Key  + " = " + itemField.Value);
 					}
 
-					scorelist.Add(ps);
+					scoreList.Add(playerScore);
 
 				}
 
@@ -324,7 +324,7 @@ public class FacebookConnector : MonoBehaviour {
 
 		}
 
-		return scorelist;
+		return scoreList;
     }
 
     public void Logout()
@@ -337,8 +337,8 @@ public class FacebookConnector : MonoBehaviour {
 	/// </summary>
 	public void DummyScore()
 	{
-		string _dummyJson = "{  \"data\": [    {      \"user\": {        \"id\": \"TEST_USER_ID_1\",        \"name\": \"Test Player One\"      },      \"score\": 2,      \"application\": {        \"name\": \"Slap the Baldy - Test1\",        \"namespace\": \"com_pririvia\",        \"id\": \"YOUR_TEST_APP_ID\"      }    },    {     \"user\": {        \"id\": \"TEST_USER_ID_2\",        \"name\": \"Test Player Two\"      },      \"score\": 0,      \"application\": {        \"name\": \"Slap the Baldy - Test1\",        \"namespace\": \"com_pririvia\",        \"id\": \"YOUR_TEST_APP_ID\"      }    }  ]}";
-		List<PlayerScore> scores = ParseScore(_dummyJson);
+		string dummyJson = "{  \"data\": [    {      \"user\": {        \"id\": \"TEST_USER_ID_1\",        \"name\": \"Test Player One\"      },      \"score\": 2,      \"application\": {        \"name\": \"Slap the Baldy - Test1\",        \"namespace\": \"com_pririvia\",        \"id\": \"YOUR_TEST_APP_ID\"      }    },    {     \"user\": {        \"id\": \"TEST_USER_ID_2\",        \"name\": \"Test Player Two\"      },      \"score\": 0,      \"application\": {        \"name\": \"Slap the Baldy - Test1\",        \"namespace\": \"com_pririvia\",        \"id\": \"YOUR_TEST_APP_ID\"      }    }  ]}";
+		List<PlayerScore> scores = ParseScore(dummyJson);
 		scoreBoard.gameObject.SetActive(true);
 		scoreBoard.PlotScores(scores);
 	}

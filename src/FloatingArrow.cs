@@ -34,9 +34,9 @@ public class FloatingArrow : MonoBehaviour {
 		if(arrowTarget!=null){
 			AdjustArrow();
 
-			List<GameObject> t = new List<GameObject>();
-			t.Add (arrowTarget.gameObject);
-			compass.Update(t);
+			List<GameObject> targets = new List<GameObject>();
+			targets.Add (arrowTarget.gameObject);
+			compass.Update(targets);
 		}
         
     }

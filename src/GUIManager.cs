@@ -193,14 +193,14 @@ public class GUIManager : MonoBehaviour {
 		// Size is |1/(1-2t)|, floored at 0.8: at t=0.1 it is 1.25, at t=0.4 it is 5, near t=0.5 it
 		// grows without bound, and past it it shrinks again (t=0.8 gives 1.67). The banner slams
 		// in, then settles.
-		float powerUpSize = -1 / (1 - firstSlapTime * 2);
-		powerUpSize = powerUpSize < 0 ? powerUpSize * -1 : powerUpSize;
-		powerUpSize = powerUpSize < 0.8f ? 0.8f : powerUpSize;
+		float bannerScale = -1 / (1 - firstSlapTime * 2);
+		bannerScale = bannerScale < 0 ? bannerScale * -1 : bannerScale;
+		bannerScale = bannerScale < 0.8f ? 0.8f : bannerScale;
 
-		var powerUpPositionX = 320 - (runText.width / 2) * powerUpSize;
-		var powerUpPositionY = 240 - (runText.height / 2) * powerUpSize;
+		var positionX = 320 - (runText.width / 2) * bannerScale;
+		var positionY = 240 - (runText.height / 2) * bannerScale;
 
-		GUI.DrawTexture (new Rect (powerUpPositionX, powerUpPositionY, runText.width * powerUpSize, runText.height * aspectRatioFactor * powerUpSize), runText);
+		GUI.DrawTexture (new Rect (positionX, positionY, runText.width * bannerScale, runText.height * aspectRatioFactor * bannerScale), runText);
 	}
 
     private void ShowHighScore()
@@ -216,11 +216,11 @@ public class GUIManager : MonoBehaviour {
 	private void ShowPulsingBanner(Texture banner)
 	{
 		// Scale is |sin(2t)| floored at 0.8, so the banner pulses between 0.8 and 1.0 of its size.
-		float powerUpSize = Mathf.Max(Mathf.Abs(Mathf.Sin(2*Time.time)), 0.8f);
-		float pos_x = 320 - (banner.width / 2) * powerUpSize;
-		float pos_y = 240 - (banner.height / 2) * powerUpSize;
+		float bannerScale = Mathf.Max(Mathf.Abs(Mathf.Sin(2*Time.time)), 0.8f);
+		float positionX = 320 - (banner.width / 2) * bannerScale;
+		float positionY = 240 - (banner.height / 2) * bannerScale;
 		// Height is also scaled by 4/3 for the 640x480 aspect.
-		GUI.DrawTexture (new Rect (pos_x, pos_y, banner.width * powerUpSize, banner.height * aspectRatioFactor * powerUpSize), banner);
+		GUI.DrawTexture (new Rect (positionX, positionY, banner.width * bannerScale, banner.height * aspectRatioFactor * bannerScale), banner);
 	}
 
 	public void IncrementScore() {

@@ -10,11 +10,11 @@ public class ImageSequenceAnimator : MonoBehaviour {
 
 	public bool autoCyclicAnimation = true;
 
-	private SpriteRenderer sp = null;
+	private SpriteRenderer spriteRenderer = null;
 
 	// Use this for initialization
 	void Start () {
-		sp = GetComponent<SpriteRenderer>();
+		spriteRenderer = GetComponent<SpriteRenderer>();
 	}
 	
 	// Advances the frame once per fixed time step
@@ -29,7 +29,7 @@ public class ImageSequenceAnimator : MonoBehaviour {
 		var index = (int)currentIndex;
 		// Out-of-range indices leave the current sprite unchanged.
 		if (index >= 0 && index < imageSequence.Count) {
-			sp.sprite = imageSequence [index];
+			spriteRenderer.sprite = imageSequence [index];
 		}
 	}
 }

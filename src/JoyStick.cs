@@ -144,8 +144,8 @@ public class JoyStick : MonoBehaviour {
 		}
 		else if (Input.touchCount > 0 && joyStickFingerId == fingerId && joyStickFingerId != -1) {
 
-			Vector2 mousePos = Input.GetTouch(0).position;
-			Vector3 vec = new Vector3 (mousePos.x, transform.position.y, mousePos.y); 
+			Vector2 touchPosition = Input.GetTouch(0).position;
+			Vector3 vec = new Vector3 (touchPosition.x, transform.position.y, touchPosition.y); 
 			// When the ray misses, the owning finger's direction comes from its screen position
 			// and is normalised to length 1.
 			forward = transform.TransformDirection(vec - joyStick.transform.position);

@@ -41,12 +41,12 @@ public class JsonToTextUnpacker : MonoBehaviour {
 	}
 
 	private void PopulateText(string json) {
-		object ht = GA_MiniJSON.JsonDecode (json);
+		object feed = GA_MiniJSON.JsonDecode (json);
 		
 		// The top level must be a JSON object whose keys match GameObject names in
 		// textParentNodes.
-		if (ht != null && ht.GetType() == typeof(Hashtable)) {
-			Hashtable promoHashTable = (Hashtable)ht;
+		if (feed != null && feed.GetType() == typeof(Hashtable)) {
+			Hashtable promoHashTable = (Hashtable)feed;
 			foreach (GameObject parentNode in textParentNodes) {
 				if (promoHashTable.ContainsKey(parentNode.name)) {
 					// Each matched value must be an object with a string under "text", or the

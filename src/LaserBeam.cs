@@ -47,8 +47,8 @@ public class LaserBeam : MonoBehaviour
 		for (int i = 2; i < 10; i++) {
 			// Point i sits i·|sin(100t)| units from the source toward the target, capped at the
 			// target. For example, i=5 with a sine of 0.5 gives 2.5 units.
-			Vector3 sandwich = Vector3.MoveTowards(sourceTransform.position, destTransform.position, i * Mathf.Abs (Mathf.Sin(100 * sumDeltaTime)));
-			lineRenderer.SetPosition (i, sandwich);
+			Vector3 jitterPoint = Vector3.MoveTowards(sourceTransform.position, destTransform.position, i * Mathf.Abs (Mathf.Sin(100 * sumDeltaTime)));
+			lineRenderer.SetPosition (i, jitterPoint);
 		}
 		lineRenderer.SetPosition(1, this.destTransform.position);
 		laserTargetEffect.transform.position = destTransform.position;

@@ -24,18 +24,18 @@ public class MazeGenerator : MonoBehaviour {
 
 		List<MazeNode> visitedNodes = new List<MazeNode>();
 		visitedNodes.Add(startingNode);
-		MazeNode prevNode = startingNode;
+		MazeNode currentNode = startingNode;
 		Stack<MazeNode> path = new Stack<MazeNode>();
-		path.Push(prevNode);
+		path.Push(currentNode);
 
 		// Walks until it reaches the last row, stepping back along the path out of a dead end.
-		while (!lastNodes.Contains(prevNode)) {
-			if (HasUnvisitedNeighbour(visitedNodes, prevNode)) {
-				prevNode = TryGetRandomNode(visitedNodes, prevNode);
-				path.Push(prevNode);
+		while (!lastNodes.Contains(currentNode)) {
+			if (HasUnvisitedNeighbour(visitedNodes, currentNode)) {
+				currentNode = TryGetRandomNode(visitedNodes, currentNode);
+				path.Push(currentNode);
 			} else {
 				path.Pop();
-				prevNode = path.Peek();
+				currentNode = path.Peek();
 			}
 		}
 	}
@@ -55,23 +55,23 @@ public class MazeGenerator : MonoBehaviour {
 	/// one exists, or this never returns.
 	/// </summary>
 	private MazeNode TryGetRandomNode(List<MazeNode> visitedNodes, MazeNode currentNode){
-		MazeNode retVal = null;
+		MazeNode neighbour = null;
 		int dirIndex = 0;
 		do{
 			dirIndex = Random.Range(0, 4);
-			retVal = GetNodeByNumber(dirIndex, currentNode);
-		} while(visitedNodes.Contains(retVal) || retVal == null);
+			neighbour = GetNodeByNumber(dirIndex, currentNode);
+		} while(visitedNodes.Contains(neighbour) || neighbour == null);
 
-		visitedNodes.Add(retVal);
+		visitedNodes.Add(neighbour);
 
 		// Direction numbers match GetNodeByNumber: 0 is north, 1 east, 2 south, 3 west. The hedge
 		// between the two nodes is the southern one's topHedge or the eastern one's leftHedge.
 		switch(dirIndex){
 		case 0:
-			Destroy(retVal.topHedge);
+			Destroy(neighbour.topHedge);
 			break;
 		case 1:
-			Destroy (retVal.leftHedge);
+			Destroy (neighbour.leftHedge);
 			break;
 		case 2:
 			Destroy (currentNode.topHedge);
@@ -80,30 +80,30 @@ public class MazeGenerator : MonoBehaviour {
 			Destroy(currentNode.leftHedge);
 			break;
 		}
-		return retVal;
+		return neighbour;
 	}
 
 	/// <summary>
 	/// Any direction outside 0 to 3 returns null.
 	/// </summary>
 	private MazeNode GetNodeByNumber(int dirIndex, MazeNode node){
-		MazeNode retVal = null;
+		MazeNode neighbour = null;
 		switch(dirIndex){
 		case 0:
-			retVal = node.NorthNode;
+			neighbour = node.NorthNode;
 			break;
 		case 1:
-			retVal = node.EastNode;
+			neighbour = node.EastNode;
 			break;
 		case 2:
-			retVal = node.SouthNode;
+			neighbour = node.SouthNode;
 			break;
 		case 3:
-			retVal = node.WestNode;
+			neighbour = node.WestNode;
 			break;
 
 		}
-		return retVal;
+		return neighbour;
 
 	}
 
@@ -153,8 +153,8 @@ public class MazeGenerator : MonoBehaviour {
 				if(westNode != null){
 					// Column 0 has no west node, so its leftHedge stays null. This piece sits halfway
 					// between the west node's centre and this node's centre.
-					GameObject hedge2 = (GameObject)Instantiate(hedgePiece, new Vector3(westNode.NodeCenter.x + nodeDistance / 2f, westNode.NodeCenter.y,westNode.NodeCenter.z), Quaternion.AngleAxis(0, Vector3.up));
-					currentNode.leftHedge = hedge2;
+					GameObject leftHedge = (GameObject)Instantiate(hedgePiece, new Vector3(westNode.NodeCenter.x + nodeDistance / 2f, westNode.NodeCenter.y,westNode.NodeCenter.z), Quaternion.AngleAxis(0, Vector3.up));
+					currentNode.leftHedge = leftHedge;
 				}
 
 

@@ -152,18 +152,18 @@ public class MogaControl : MonoBehaviour {
 		var enemies = FindObjectsOfType(typeof(EnemyEventListener))
 			.Cast<EnemyEventListener>()
 				.ToList();
-		var stungEnemies = new System.Collections.Generic.List<EnemyEventListener>();
+		var watermelonHeadEnemies = new System.Collections.Generic.List<EnemyEventListener>();
 		foreach(var e in enemies){
 			if(!e.slapped){
 					e.OnClick();
 			} else if(e.waterMelon.activeSelf){
-				stungEnemies.Add(e);
+				watermelonHeadEnemies.Add(e);
 			}
 		}
 			
-		if(stungEnemies.Count > 0){
-				var nearestStungEnemy = stungEnemies.OrderBy(w =>  Vector3.Distance(this.transform.position, w.transform.position)).First();
-				nearestStungEnemy.OnClick();
+		if(watermelonHeadEnemies.Count > 0){
+				var nearestWatermelonHeadEnemy = watermelonHeadEnemies.OrderBy(w =>  Vector3.Distance(this.transform.position, w.transform.position)).First();
+				nearestWatermelonHeadEnemy.OnClick();
 		}
 			
 	}

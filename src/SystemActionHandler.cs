@@ -17,8 +17,8 @@ public class SystemActionHandler : ScriptableObject {
 	/// state.
 	/// </summary>
 	private void ToggleClickables(bool enable) {
-		foreach(Clickable cli in FindObjectsOfType(typeof(Clickable))) {
-			cli.enabled = enable;
+		foreach(Clickable clickable in FindObjectsOfType(typeof(Clickable))) {
+			clickable.enabled = enable;
 		}
 	}
 	public void Quit() {

@@ -42,7 +42,7 @@ namespace UnityEngine.UI
 			string[] lines = text.text.Split('\n');
 			Vector3 position;
 			// The offset scales with font size. Spacing 10 at size 20 gives 2 units per character.
-			float letter_offset = spacing * (float)text.fontSize / 100f;
+			float letterOffset = spacing * (float)text.fontSize / 100f;
 			float alignmentFactor = 0;
 			int glyphIdx = 0;
 			
@@ -68,7 +68,7 @@ namespace UnityEngine.UI
 				string line = lines[lineIdx];
 				
 				// Letter Spacing is align left. Adjust start offset based on alignment
-				float startOffset = (line.Length-1) * letter_offset * alignmentFactor;
+				float startOffset = (line.Length-1) * letterOffset * alignmentFactor;
 				
 				for (int characterIdx = 0; characterIdx < line.Length; characterIdx++) {
 					int vert0 = glyphIdx*4;
@@ -85,7 +85,7 @@ namespace UnityEngine.UI
 					UIVertex v2 = verts [vert2];
 					UIVertex v3 = verts [vert3];
 					
-					position = Vector3.right * (letter_offset * characterIdx - startOffset);
+					position = Vector3.right * (letterOffset * characterIdx - startOffset);
 					
 					v0.position += position;
 					v1.position += position;
