@@ -54,8 +54,6 @@ public class BaldyRadar : IPlottable {
         // radius 26 gives about 3.85.
         var scale = (radarRect.width / 2f) / terrainRadius;
 
-        var kvpToRemove = new List<GameObject>();
-
 		// Markers of destroyed objects are destroyed here; Unity's null check treats a destroyed
 		// GameObject key as null.
 		var plottedItemsList = plottedItems.ToList ();
@@ -67,8 +65,6 @@ public class BaldyRadar : IPlottable {
 		plottedItemsList.RemoveAll (go => go.Key == null);
 		radarItems.RemoveAll (ri => ri == null);
 
-		int count = 0;
-	
 		foreach (var obj in radarItems) {
 			var enemyRelativePosition = obj.transform.position - player.transform.position;
             var newX = scale * (enemyRelativePosition.x);
@@ -105,8 +101,6 @@ public class BaldyRadar : IPlottable {
                 plottedItem.transform.SetParent(radar.rectTransform, false);
                 // World z becomes radar y, giving a top-down view centred on the player.
                 plottedItem.rectTransform.localPosition = new Vector3(newX, newZ, 0);
-
-                count++;
             }
         }
     }

@@ -33,7 +33,7 @@ public class Clickable : MonoBehaviour
 
     bool IsTouchBegan(int i)
     {
-        return Input.touchCount > 0 && Input.GetTouch (i).phase == TouchPhase.Began ? true : false;
+        return Input.touchCount > 0 && Input.GetTouch (i).phase == TouchPhase.Began;
     }
 
     LayerMask uiLayerMask;
@@ -47,7 +47,7 @@ public class Clickable : MonoBehaviour
         OnInputEvent += TestCallBack; //user += for events
         disableInput = false;
 
-        bool isMobile = SystemInfo.deviceType == DeviceType.Handheld ? true : false;
+        bool isMobile = SystemInfo.deviceType == DeviceType.Handheld;
         
         if (isMobile)
         {
@@ -70,7 +70,7 @@ public class Clickable : MonoBehaviour
     Vector3 getInputPosition ()
     {
         Vector3 inputPosition;
-        bool isTouch = SystemInfo.deviceType == DeviceType.Handheld ? true : false;
+        bool isTouch = SystemInfo.deviceType == DeviceType.Handheld;
         if (isTouch)
         {
             // This reads the last touch, the same one IsTouchBegan checked.

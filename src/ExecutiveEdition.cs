@@ -76,8 +76,7 @@ public class ExecutiveEdition : MonoBehaviour {
 
 			PopulateRemoteData(jsonFeed);
 
-			int checkedRemoteData = 1;
-			dataStore.SetPlayerOption<int>("CheckedRemoteData", checkedRemoteData);
+			dataStore.SetPlayerOption<int>("CheckedRemoteData", 1);
 		}
 	}
 
@@ -96,15 +95,15 @@ public class ExecutiveEdition : MonoBehaviour {
 				int maxHighScore = 0;
 				maxHighScore = dataStore.GetPlayerOption<int>(PlayerData.HighScore.ToString (), maxHighScore);
 
-				foreach (object entry in highScores){
+				foreach (DictionaryEntry entry in highScores){
 					Debug.Log (entry);
 
-					string highScoreKey = string.Format(Constants.LEVEL_HIGHSCORE, ((DictionaryEntry)entry).Key);
+					string highScoreKey = string.Format(Constants.LEVEL_HIGHSCORE, entry.Key);
 					int currentHighScore = 0;
 					currentHighScore = dataStore.GetPlayerOption<int>(highScoreKey, currentHighScore);
 					// Remote scores must be numeric strings; a non-string or unparsable value
 					// throws and stops the merge.
-					int remoteHighscore = ((DictionaryEntry)entry).Value != null ? int.Parse((string)((DictionaryEntry)entry).Value) : 0;
+					int remoteHighscore = entry.Value != null ? int.Parse((string)entry.Value) : 0;
 
 					maxHighScore = Mathf.Max(maxHighScore, remoteHighscore);
 					currentHighScore = Mathf.Max(currentHighScore, remoteHighscore);

@@ -15,11 +15,10 @@ public class FacebookAcquirableRadar : MonoBehaviour {
 	/// </summary>
 	protected void AwardRadar(FBResult result)
 	{
-		bool isCancelled = true;
 		Dictionary<string, object> outputDictionary = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
 		// This counts as cancelled only when the response has "cancelled" set to true. Unparseable
 		// text or a missing key counts as not cancelled.
-		bool cancelled = outputDictionary != null && outputDictionary.ContainsKey("cancelled") && (bool)outputDictionary["cancelled"]==isCancelled;
+		bool cancelled = outputDictionary != null && outputDictionary.ContainsKey("cancelled") && (bool)outputDictionary["cancelled"];
 		
 		if (string.IsNullOrEmpty(result.Error) && !cancelled && outputDictionary != null
 			&& (outputDictionary.ContainsKey("post_id") || outputDictionary.ContainsKey("id")))

@@ -156,7 +156,7 @@ public class FacebookConnector : MonoBehaviour {
 			blockingOverlay.SetActive(false);
 		string resultString = string.Empty;
 		
-		Debug.Log("appRequestCallback: " + ((object)result));
+		Debug.Log("appRequestCallback: " + result);
 		if (result != null) {
 			var responseObject = Json.Deserialize(result.Text) as Dictionary<string, object>;
 			object obj = 0; 

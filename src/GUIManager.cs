@@ -160,8 +160,6 @@ public class GUIManager : MonoBehaviour {
 	/// Called only from OnGUI, because GUI.DrawTexture and GUI.color are valid only during OnGUI.
 	/// </summary>
 	private void AdjustIconTexture() {
-        Rect r = scoreText.GetComponent<RectTransform>().rect;
-
 		if (isPowerUp) {
 
 			if (isPowerFading) {
@@ -268,7 +266,7 @@ public class GUIManager : MonoBehaviour {
 		// Beating either the overall or the level best counts as a new high score; the banner
 		// appears after a 2 second delay.
 		if (score > highScore || score > levelHighScore) {
-			GA.API.Design.NewEvent ("HighScore", (float)score);
+			GA.API.Design.NewEvent ("HighScore", score);
 			Invoke("DoHighScore", 2f);
 
 			if (score > highScore) {
@@ -287,7 +285,7 @@ public class GUIManager : MonoBehaviour {
 
 	private void CaptureAnalytics() {
 		if (score == 1) {
-			GA.API.Design.NewEvent ("FirstSlapGameOver", (float)score);
+			GA.API.Design.NewEvent ("FirstSlapGameOver", score);
 		}
 
 		// Sends a bucket event for scores 0 through 49 in steps of five; scores of 50 or more send
@@ -307,7 +305,7 @@ public class GUIManager : MonoBehaviour {
 
 		if (score >= from && score < to) {
 			var eventName = string.Format ("Score_{0}_{1}_to_{2}", Application.loadedLevelName, from, to);
-			GA.API.Design.NewEvent (eventName, (float)score);
+			GA.API.Design.NewEvent (eventName, score);
 		}
 	}
 
@@ -346,10 +344,6 @@ public class GUIManager : MonoBehaviour {
         if (disableOnGUI) {
             return;
         }
-
-        Rect r = scoreText.GetComponent<RectTransform>().rect;
-        float textX = scoreText.transform.position.x;
-        float textY = yPadding;
 
         guiScaler.OnGUIStart();
         AdjustIconTexture();

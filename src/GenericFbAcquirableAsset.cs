@@ -23,13 +23,11 @@ public class GenericFbAcquirableAsset : GenericAcquirableAsset<FBResult, Faceboo
 
     protected void AwardAsset (FBResult result) 
     {
-        var callBackResult = true;
-
         // Assumes result.Text parses to a JSON object; any other text leaves dict null and the
         // next line throws.
         var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
         // A post counts as cancelled only when "cancelled" is present and true.
-        var cancelled = dict.ContainsKey("cancelled") && (bool)dict["cancelled"] == callBackResult;
+        var cancelled = dict.ContainsKey("cancelled") && (bool)dict["cancelled"];
 
         if (string.IsNullOrEmpty(result.Error) && !cancelled
             && (dict.ContainsKey("post_id") || dict.ContainsKey("id")))

@@ -67,15 +67,14 @@ public class ImageSliderShowCreator : MonoBehaviour {
 
             var newSprite = Sprite.Create (newImageTexture2d, new Rect (0, 0, newImageTexture2d.width, newImageTexture2d.height), new Vector2 (0.5f, 0.5f));
             slideImage.sprite = newSprite;
-            var sGObj = slideGo;
-            sGObj.transform.SetParent(templateSlide.slideGameObject.transform.parent);
+            slideGo.transform.SetParent(templateSlide.slideGameObject.transform.parent);
 
             // New slides are inserted before the template, and each one lands before the previous,
             // so siblings end up in reverse list order.
-            sGObj.transform.SetAsFirstSibling();
-            sGObj.transform.position = templateSlide.slideGameObject.transform.position;
+            slideGo.transform.SetAsFirstSibling();
+            slideGo.transform.position = templateSlide.slideGameObject.transform.position;
 
-            sGObj.transform.localScale = new Vector3(1, 1, 1);
+            slideGo.transform.localScale = new Vector3(1, 1, 1);
 
             // Uses slideText.text, which keeps the template's text when the slide has none of its
             // own.
@@ -86,8 +85,8 @@ public class ImageSliderShowCreator : MonoBehaviour {
 
             comicPanelParent.comicPanels.Add(comicPanelGo);
 
-            slide.slideGameObject = sGObj;
-            sGObj.SetActive(false);
+            slide.slideGameObject = slideGo;
+            slideGo.SetActive(false);
         }
         templateSlide.slideGameObject.SetActive(false);
         // Built slides go at the front, ahead of any that exist already, and the index is reset to

@@ -104,7 +104,6 @@ public class JoyStick : MonoBehaviour {
 	/// </summary>
 	Vector3 SetVectorFromAngle(Vector3 fromVector, Vector3 toVector, float distFromObj, Vector3 startVector) {	
 		
-		Quaternion rotation = Quaternion.FromToRotation(transform.localPosition, toVector);
 		float angle = Vector3.Angle (transform.localPosition, toVector);
 		Debug.Log ("ANGLE=" + angle);
 		
@@ -114,7 +113,6 @@ public class JoyStick : MonoBehaviour {
 		RaycastHit hit = new RaycastHit();
 		// The hit data is meaningful only when this returns true.
 		bool moving = Physics.Raycast (ray, out hit, Mathf.Infinity, layerMask);
-		Vector3 col = new Vector3 (hit.point.x, transform.position.y, hit.point.z); 
 		if (moving) {
 
 			// Steering starts on the base or knob, or continues for the finger that already owns

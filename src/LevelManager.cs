@@ -17,7 +17,7 @@ public class LevelManager : MonoBehaviour, LevelEventListener {
 		dataStore = EncryptedDataStore.Instance ();
 		dataStore.SetPlayerOption (PlayerData.LastLevelPlayed.ToString(), Application.loadedLevelName);
 		levelHighScoreKey = string.Format ("{0}_{1}", PlayerData.HighScore.ToString(), Application.loadedLevelName);
-		highScore = dataStore.GetPlayerOption ((levelHighScoreKey), highScore);
+		highScore = dataStore.GetPlayerOption (levelHighScoreKey, highScore);
 		// The text's inspector content is kept as a template, with {0} for the level name, and
 		// then cleared.
 		levelUnlockTemplateText = levelUnlockText.text;

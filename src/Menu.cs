@@ -66,7 +66,7 @@ public class Menu: MonoBehaviour {
 		if(expirationDateStr == String.Empty){
 			enableUnlockRadar = true;
 		} else {
-			enableUnlockRadar = (DateTime.Parse(expirationDateStr) > System.DateTime.Now ? false : true);
+			enableUnlockRadar = DateTime.Parse(expirationDateStr) <= DateTime.Now;
 		}
 	}
 	

@@ -18,7 +18,7 @@ public class SpawnManager : MonoBehaviour {
 	/// </summary>
 	public void Spawn(EnemyEventListener enemy) {
 		Transform spawnPad = spawnPads[Random.Range(0, spawnPads.Length)];
-		EnemyEventListener spawnedEnemy = ((Spawnable<EnemyEventListener>)enemy).CloneAt(spawnPad.position, spawnPad.rotation);
+		EnemyEventListener spawnedEnemy = enemy.CloneAt(spawnPad.position, spawnPad.rotation);
 
 		guiManager.LastSpawnedEnemy = spawnedEnemy.gameObject;
 		if (guiManager.SpawnedEnemies == null) {

@@ -6,8 +6,7 @@ public class TransformerPowerUp : PowerUp, Spawnable<TransformerPowerUp> {
 	public NavMeshAgent carNavMeshAgent;
 
 	TransformerPowerUp Spawnable<TransformerPowerUp>.CloneAt(Vector3 position, Quaternion rotation) {
-		TransformerPowerUp txPowerUp = Instantiate(this, position, rotation) as TransformerPowerUp;
-		return txPowerUp;
+		return Instantiate(this, position, rotation) as TransformerPowerUp;
 	}
 	
 	void Awake() {

@@ -3,8 +3,7 @@ using UnityEngine;
 public class Watermelon : PowerUp, Spawnable<Watermelon> {
 
 	Watermelon Spawnable<Watermelon>.CloneAt(Vector3 position, Quaternion rotation) {
-		Watermelon melon =  Instantiate(this, position, rotation) as Watermelon;
-		return melon;
+		return Instantiate(this, position, rotation) as Watermelon;
 	}
 
 	protected override void OnAcquire() {

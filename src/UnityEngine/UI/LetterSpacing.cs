@@ -42,7 +42,7 @@ namespace UnityEngine.UI
 			string[] lines = text.text.Split('\n');
 			Vector3 position;
 			// The offset scales with font size. Spacing 10 at size 20 gives 2 units per character.
-			float letterOffset = spacing * (float)text.fontSize / 100f;
+			float letterOffset = spacing * text.fontSize / 100f;
 			float alignmentFactor = 0;
 			int glyphIdx = 0;
 			
