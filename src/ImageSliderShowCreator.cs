@@ -36,7 +36,6 @@ public class ImageSliderShowCreator : MonoBehaviour {
     }
 
     void PopulateSlides() {
-        int i = 0;
         foreach (var slide in slides) {
             Debug.Log("Processing Slide");
 
