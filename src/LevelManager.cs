@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using AssemblyCSharp;
 
 public class LevelManager : MonoBehaviour, LevelEventListener {
 	private IDataStore dataStore;
@@ -16,7 +17,7 @@ public class LevelManager : MonoBehaviour, LevelEventListener {
 	void Start () {
 		dataStore = EncryptedDataStore.Instance ();
 		dataStore.SetPlayerOption (PlayerData.LastLevelPlayed.ToString(), Application.loadedLevelName);
-		levelHighScoreKey = string.Format ("{0}_{1}", PlayerData.HighScore.ToString(), Application.loadedLevelName);
+		levelHighScoreKey = string.Format (Constants.LEVEL_HIGHSCORE, Application.loadedLevelName);
 		highScore = dataStore.GetPlayerOption (levelHighScoreKey, highScore);
 		// The text's inspector content is kept as a template, with {0} for the level name, and
 		// then cleared.
